@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Xml.Serialization;
+
+public class SettingData : MonoBehaviour
+{
+	public SettingData ()
+	{
+	}
+	
+	/// <summary>
+	/// Tutorial defaults: base clothes item 0_0 is not owned, slot 0 is set to -1, and slot 1 is
+	/// set to 0.
+	/// </summary>
+	public static void tutorial_DataSetting ()
+	{
+		string startClothes = Strings.sbBuilder().AppendFormat ("{0}_{1}_{2}", Prefs.MEN_ITEM, 0, 0).ToString ();
+		Prefs.setPrefsBoolean (startClothes, false);
+		
+		string girlAnyClothes = Strings.sbBuilder().AppendFormat ("{0}_{1}", Prefs.MEN_ITEM_ON, 0).ToString ();
+		Prefs.setPrefsInt (girlAnyClothes, -1);
+		
+		string ClothesOn = Strings.sbBuilder().AppendFormat ("{0}_{1}", Prefs.MEN_ITEM_ON, 1).ToString ();
+		Prefs.setPrefsInt (ClothesOn, 0);
+	}
+	
+	public static void start_DataSetting ()
+	{
+	}
+	
+	public static void end_DataReset ()
+	{
+	}
+}
