@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using System.Collections;
 
+namespace Day7SDK {
 public class CouponID : Day7SDK.Singleton<CouponID>
 {
     private const string CouponUserIDKey = "CouponUserIDKey";
@@ -84,6 +85,9 @@ public class CouponID : Day7SDK.Singleton<CouponID>
                 // JSON객체를 생성합니다
                 string mData = www.text;
                 JSONObject recvData = new JSONObject(mData);
+                UserID = recvData["userId"].str;
+                getUserIDSuccess = true;
+                if (SuccessCallback != null) SuccessCallback();
             }
         }
         finally
@@ -100,7 +104,7 @@ public class CouponID : Day7SDK.Singleton<CouponID>
                 if (getUserIDRetry < retryTime)
                 {
                     getUserIDRetry++;
-                    StartCoroutine(getUserID_process());
+                    StartCoroutine(getUserID_process(SuccessCallback));
                 }
                 else
                 {
@@ -114,4 +118,5 @@ public class CouponID : Day7SDK.Singleton<CouponID>
     {
         PlayerPrefs.DeleteKey(CouponUserIDKey);
     }
+}
 }

@@ -171,7 +171,7 @@ public class GoldEvent_Event : EventManager
                 {
                     AndroidJavaClass adManagerClass = new AndroidJavaClass("com.evnonor.ADManager");
                     adManagerClass.CallStatic("showNewsFeed");
-                    Prefs.setPrefsBoolean(Prefs.GOLD_EVENT + 1, true);
+                    Prefs.setPrefsBoolean(Prefs.GOLD_EVENT + 5, true);
                 }
             }
             else if ("item7".Equals(atName) == true)
@@ -186,7 +186,7 @@ public class GoldEvent_Event : EventManager
                     Debug.Log("iioopp 1:goldevent_event");
                     AndroidJavaClass adManagerClass = new AndroidJavaClass("com.evnonor.ADManager");
                     adManagerClass.CallStatic("showNewsFeed");
-                    Prefs.setPrefsBoolean(Prefs.GOLD_EVENT + 1, true);
+                    Prefs.setPrefsBoolean(Prefs.GOLD_EVENT + 6, true);
                 }
             }
         }
@@ -229,7 +229,7 @@ public class GoldEvent_Event : EventManager
                 adManagerClass.CallStatic("showNewsFeed");
 
                 Debug.Log("iioopp 1:SocialOpenUrlCallBack");
-                Prefs.setPrefsBoolean(Prefs.GOLD_EVENT + 1, true);
+                Prefs.setPrefsBoolean(Prefs.GOLD_EVENT + 5, true);
             }
             else if ("instagram".Equals(sSns))
             {
@@ -241,7 +241,7 @@ public class GoldEvent_Event : EventManager
                 adManagerClass.CallStatic("showNewsFeed");
 
                 Debug.Log("iioopp 1:SocialOpenUrlCallBack");
-                Prefs.setPrefsBoolean(Prefs.GOLD_EVENT + 1, true);
+                Prefs.setPrefsBoolean(Prefs.GOLD_EVENT + 6, true);
             }
         }
         else

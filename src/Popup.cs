@@ -75,7 +75,7 @@ public class Popup : EventManagerSingleTone<Popup> {
 		checkGameobject = null;
 	}
 	//팝업 열기
-	public void OpenPopUP(string objName,string text,CALLBACK callback,object caller,bool twoBtn = false)
+	public void OpenPopUP(string objName,string text = null,CALLBACK callback = null,object caller = null,bool twoBtn = false)
 	{
 		// An unknown name returns silently: nothing is pushed and no callback will ever fire.
 		checkGameobject = checkGameObject(objName);

@@ -8,11 +8,12 @@ public class SettingData : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Tutorial defaults: base clothes item 0_0 is not owned, slot 0 is set to -1, and slot 1 is
-	/// set to 0.
+	/// Tutorial defaults: base clothes item 0_0 is not owned, slot 0 is set to -1, slot 1 is
+	/// set to 0, and the tutorial gold is granted so that item 0_0 can be bought.
 	/// </summary>
 	public static void tutorial_DataSetting ()
 	{
+		Prefs.setPrefsGold (Strings.TUTORIAL_GOLD);
 		string startClothes = Strings.sbBuilder().AppendFormat ("{0}_{1}_{2}", Prefs.MEN_ITEM, 0, 0).ToString ();
 		Prefs.setPrefsBoolean (startClothes, false);
 		

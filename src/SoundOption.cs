@@ -17,13 +17,14 @@ public class SoundOption : MonoSingleton<SoundOption>
 	}
 
 	/// <summary>
-	/// Applies the stored Bgm volume to the Bgm category.
+	/// Applies the stored Bgm and Effect volumes to their categories.
 	/// </summary>
 	public static void setVolume(){
 		float bgmVolume 	= Prefs.getPrefsFloat(Prefs.BGM_VOLUME_KEY);
 		float effectVolume 	= Prefs.getPrefsFloat(Prefs.EFFECT_VOLUME_KEY);
 		
 		AudioController.SetCategoryVolume("Bgm", bgmVolume);
+		bindEffectVolume(effectVolume);
 	}
 	
 	/// <summary>

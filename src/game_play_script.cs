@@ -185,7 +185,6 @@ public class game_play_script : MonoSingleton<game_play_script> {
 		else if(Story_Date_Manager.goodBeyFlag)
 		{
 			storyCheckFlag = true;
-			Story_Date_Manager.goodBeyFlag = false;
 			// Records the transfer before the goodbye plays, so the save is kept even if the scene
 			// is left early.
 			Prefs.setPrefsBoolean(Prefs.TRANSFER_WEEK_KEY + character_number, true);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Random = System.Random;
 
 /// <summary>
 /// 랜덤 엔진

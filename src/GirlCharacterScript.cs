@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// One heroine portrait (the children of sp_character_left). Each portrait has its own atlas, so
+/// the body sprite is named by look and pose: "basic_0", "style_1", "bikini_2" ...
+/// </summary>
+public class GirlCharacterScript : MonoBehaviour {
+
+	public UISprite body;
+	public UISprite face;
+
+	public int animeNo;
+	public string faceName = string.Empty;
+	public bool styleOn;
+	public bool bikini;
+
+	public void characterEnabled(bool on){
+		gameObject.SetActive(on);
+	}
+
+	/// <summary>
+	/// Shows the portrait in pose animeNo; the swimsuit wins over the new look. An empty faceName
+	/// keeps the current face.
+	/// </summary>
+	public void characterSetting(int animeNo, string faceName, bool styleOn, bool bikini){
+		this.animeNo = animeNo;
+		this.styleOn = styleOn;
+		this.bikini = bikini;
+		gameObject.SetActive(true);
+		string look = bikini ? "bikini" : (styleOn ? "style" : "basic");
+		body.spriteName = look + "_" + animeNo;
+		if(!string.IsNullOrEmpty(faceName)){
+			this.faceName = faceName;
+			face.spriteName = faceName;
+		}
+	}
+}

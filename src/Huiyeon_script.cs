@@ -1,0 +1,1 @@
+public class Huiyeon_script : GirlCharacterScript { }

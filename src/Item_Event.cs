@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// The home item list: one itemScript row per item type (0 outfit, 1 hair, 2 special) and index,
+/// in that order.
+/// </summary>
+public class Item_Event : EventManager {
+
+	public itemScript[] items;
+
+	void OnEnable(){
+		bindBtnData();
+	}
+
+	public void bindBtnData(){
+		int row = 0;
+		for(int type=0; type<Strings.MEN_ITEM_SIZE.Length; type++){
+			for(int index=0; index<Strings.MEN_ITEM_SIZE[type]; index++){
+				items[row].setItemData(type, index);
+				row++;
+			}
+		}
+		// The home tutorial lets the player buy only the first outfit.
+		if(!Prefs.getPrefsBoolean(Prefs.TUTORIAL_HOME)){
+			items[0].itemTutorial_btnON();
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Draws the male lead from face, hair and clothes sprites.
+/// </summary>
+public class characterMenScript : MonoBehaviour {
+
+	public UISprite face;
+	public UISprite hair;
+	public UISprite clothes;
+
+	/// <summary>
+	/// A null or empty faceName gives the default face. Hair and clothes follow the worn items
+	/// (MEN_ITEM_ON_1 and _0); clothes -1 means the default clothes.
+	/// </summary>
+	public void characterSetting(string faceName, bool bikini = false){
+		face.spriteName = string.IsNullOrEmpty(faceName) ? ImgDatas.CHARACTER_MEN_FACE[0] : faceName;
+		hair.spriteName = spriteOf(ImgDatas.CHARACTER_MEN_HAIR, Prefs.getPrefsInt(Prefs.MEN_ITEM_ON + "_1"), ImgDatas.CHARACTER_MEN_HAIR[0]);
+		if(bikini){
+			clothes.spriteName = "bikini";
+		}else{
+			clothes.spriteName = spriteOf(ImgDatas.CHARACTER_MEN_CLOTHES, Prefs.getPrefsInt(Prefs.MEN_ITEM_ON + "_0"), "b_c_0");
+		}
+	}
+
+	/// <summary>
+	/// Puts on clothes (type 0) or hair (type 1). mode only says why (0 bought, 1 worn): the item
+	/// is worn either way.
+	/// </summary>
+	public void characterStyleChange(int itemType, int itemIndex, int mode){
+		if(itemType == 0){
+			clothes.spriteName = spriteOf(ImgDatas.CHARACTER_MEN_CLOTHES, itemIndex, "b_c_0");
+		}else if(itemType == 1){
+			hair.spriteName = spriteOf(ImgDatas.CHARACTER_MEN_HAIR, itemIndex, ImgDatas.CHARACTER_MEN_HAIR[0]);
+		}
+	}
+
+	string spriteOf(string[] names, int index, string none){
+		if(index < 0 || index >= names.Length){
+			return none;
+		}
+		return names[index];
+	}
+}

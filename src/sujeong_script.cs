@@ -1,0 +1,1 @@
+public class sujeong_script : GirlCharacterScript { }

@@ -1,0 +1,40 @@
+// Stand-in for the SDK singleton bases (Stan's Assets SA.Common.Pattern.Singleton, Day7SDK.Singleton) and Day7SDK.DataServerCommon.
+using UnityEngine;
+
+namespace SA.Common.Pattern {
+    public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
+        static T _instance;
+
+        // Finds the live object of type T or makes one; a destroyed instance is looked up again.
+        public static T Instance {
+            get {
+                if (_instance == null) {
+                    _instance = UnityEngine.Object.FindObjectOfType<T>();
+                    if (_instance == null) _instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                }
+                return _instance;
+            }
+        }
+    }
+}
+
+namespace Day7SDK {
+    public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
+        static T _instance;
+
+        public static T Instance {
+            get {
+                if (_instance == null) {
+                    _instance = UnityEngine.Object.FindObjectOfType<T>();
+                    if (_instance == null) _instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                }
+                return _instance;
+            }
+        }
+    }
+
+    public static class DataServerCommon {
+        // The success code the stand-in servers send.
+        public static string NORMAL_CONNECTION_CODE = "0000";
+    }
+}
