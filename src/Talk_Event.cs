@@ -43,6 +43,7 @@ public class Talk_Event : EventManager {
 		illust_ani = false;
 		black.SetActive(false);
 		self_illust.SetActive(false);
+		talkHeart.illustTitleBtn.SetActive(false);
 		heartPos = talkHeart.heart.transform.localPosition;
 		showChoices(false);
 		playNext();
