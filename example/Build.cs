@@ -67,4 +67,24 @@ public static class Build
 		}
 		return sprites;
 	}
+
+	/// <summary>
+	/// A scene's root: named as the scene (BCSceneManager finds it by name), carrying BCScene.
+	/// </summary>
+	public static GameObject Scene(string name)
+	{
+		GameObject go = Node(null, name);
+		go.AddComponent<BCScene>();
+		return go;
+	}
+
+	/// <summary>
+	/// An NGUI button whose onClick runs call (handlers with other arguments, or not on a script).
+	/// </summary>
+	public static GameObject Button(GameObject parent, string name, System.Action call, bool active = true)
+	{
+		GameObject go = Node(parent, name, active);
+		EventDelegate.Add(go.AddComponent<UIButton>().onClick, new EventDelegate(call));
+		return go;
+	}
 }

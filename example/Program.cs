@@ -7,7 +7,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		StandInServer server = StandInServer.Start();
+		StandInServer server = StandInServer.Start(System.IO.Path.Combine(Application.persistentDataPath, "server.json"));
 		Host.Start(server.BaseUrl);
 		string line;
 		while (!Engine.quitRequested && (line = Console.ReadLine()) != null) {

@@ -24,13 +24,15 @@ public class BCScene : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Switches off the newest active layer that allows the back key; with none, pops the scene.
+	/// Ends and switches off the newest active layer that allows the back key (an open popup closes
+	/// as a "close" press); with none, pops the scene.
 	/// </summary>
 	public virtual void BackPressed()
 	{
 		for (int i = layers.Count - 1; i >= 0; --i) {
 			BCLayer layer = layers[i];
 			if (layer.backKeyEnable && layer.gameObject.activeInHierarchy) {
+				layer.EndLayer();
 				layer.gameObject.SetActive(false);
 				return;
 			}

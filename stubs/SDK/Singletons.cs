@@ -19,18 +19,8 @@ namespace SA.Common.Pattern {
 }
 
 namespace Day7SDK {
-    public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
-        static T _instance;
-
-        public static T Instance {
-            get {
-                if (_instance == null) {
-                    _instance = UnityEngine.Object.FindObjectOfType<T>();
-                    if (_instance == null) _instance = new GameObject(typeof(T).Name).AddComponent<T>();
-                }
-                return _instance;
-            }
-        }
+    // The same find-or-make singleton under the Day7 SDK's name.
+    public abstract class Singleton<T> : SA.Common.Pattern.Singleton<T> where T : MonoBehaviour {
     }
 
     public static class DataServerCommon {

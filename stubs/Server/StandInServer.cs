@@ -23,10 +23,30 @@ public class StandInServer {
     readonly HashSet<string> usedCoupons = new HashSet<string>(), confirmedEvents = new HashSet<string>(), orders = new HashSet<string>();
     readonly Dictionary<string, List<string>> bills = new Dictionary<string, List<string>>();
 
+    string stateFile;
+
     public string BaseUrl { get; private set; }
 
-    public static StandInServer Start() {
+    // The state, kept in stateFile when one is given, so a restarted server remembers its users as the real ones do.
+    class Saved {
+        public int lastUser { get; set; }
+        public HashSet<string> usedCoupons { get; set; }
+        public HashSet<string> confirmedEvents { get; set; }
+        public HashSet<string> orders { get; set; }
+        public Dictionary<string, List<string>> bills { get; set; }
+    }
+
+    public static StandInServer Start(string stateFile = null) {
         StandInServer s = new StandInServer();
+        s.stateFile = stateFile;
+        if (stateFile != null && File.Exists(stateFile)) {
+            Saved saved = JsonSerializer.Deserialize<Saved>(File.ReadAllText(stateFile));
+            s.lastUser = saved.lastUser;
+            s.usedCoupons.UnionWith(saved.usedCoupons);
+            s.confirmedEvents.UnionWith(saved.confirmedEvents);
+            s.orders.UnionWith(saved.orders);
+            foreach (KeyValuePair<string, List<string>> kv in saved.bills) s.bills[kv.Key] = kv.Value;
+        }
         s.coupons = Load("coupons.json");
         s.events = Load("events.json");
         s.products = Load("products.json");
@@ -63,6 +83,10 @@ public class StandInServer {
             byte[] body;
             try { body = Answer(c.Request, ref status, ref type); }
             catch (Exception e) { status = 500; body = Encoding.UTF8.GetBytes(e.Message); }
+            if (stateFile != null) {
+                Saved saved = new Saved { lastUser = lastUser, usedCoupons = usedCoupons, confirmedEvents = confirmedEvents, orders = orders, bills = bills };
+                File.WriteAllText(stateFile, JsonSerializer.Serialize(saved));
+            }
             try {
                 c.Response.StatusCode = status;
                 c.Response.ContentType = type;
