@@ -42,7 +42,7 @@ public static partial class Scenes
 		// Shown from the start: the tutorial's end waits for the charm box's move (HomeScript.tutorialEnd).
 		h.object_charm_box = Build.Node(home, "sp_charm_box");
 		h.object_prograssBar = Build.Add<UISlider>(h.object_charm_box, "object_prograssBar").gameObject;
-		h.label_charm_persent = Build.Label(h.object_charm_box, "label_charm_persent");
+		h.label_charm_persent = Build.Label(h.object_charm_box, "label_charm_persent", "0");
 		h.object_tip_box = Build.Node(home, "object_tip_box", false);
 		h.object_tip_txt = Build.Label(h.object_tip_box, "object_tip_txt");
 		h.object_item = h.sp_bottom_item_list = Build.Node(home, "sp_bottom_item_list");

@@ -98,7 +98,9 @@ public static partial class Scenes
 			Build.Button(date, "lock", d, "onClicked_stage", false);
 			Build.Node(date, "special", false);
 		}
-		d.hearts = new GameObject[] { Build.Node(stage, "heart5", false), Build.Node(stage, "heart10", false) };
+		d.hearts = new GameObject[] { Build.Label(stage, "heart5", "+5").gameObject, Build.Label(stage, "heart10", "+10").gameObject };
+		d.hearts[0].SetActive(false);
+		d.hearts[1].SetActive(false);
 	}
 
 	static void MakeTalk()

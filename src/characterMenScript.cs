@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Draws the male lead from face, hair and clothes sprites.
@@ -24,8 +25,9 @@ public class characterMenScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Puts on clothes (type 0) or hair (type 1). mode only says why (0 bought, 1 worn): the item
-	/// is worn either way.
+	/// Puts on clothes (type 0) or hair (type 1), worn or just bought (mode 1 or 0). A purchase's
+	/// change plays for a second, then clicks are let through again (HomeScript blocks them with
+	/// CHANGE_CLICK_OFF meanwhile).
 	/// </summary>
 	public void characterStyleChange(int itemType, int itemIndex, int mode){
 		if(itemType == 0){
@@ -33,6 +35,14 @@ public class characterMenScript : MonoBehaviour {
 		}else if(itemType == 1){
 			hair.spriteName = spriteOf(ImgDatas.CHARACTER_MEN_HAIR, itemIndex, ImgDatas.CHARACTER_MEN_HAIR[0]);
 		}
+		if(mode == 0){
+			StartCoroutine(changeEnd());
+		}
+	}
+
+	IEnumerator changeEnd(){
+		yield return new WaitForSeconds(1f);
+		PlayerPrefs.DeleteKey(Prefs.CHANGE_CLICK_OFF);
 	}
 
 	string spriteOf(string[] names, int index, string none){

@@ -24,6 +24,12 @@ public class TestGame : IDisposable
 		Environment.SetEnvironmentVariable("STANDIN_DATA_PATH", DataPath);
 		Environment.SetEnvironmentVariable("STANDIN_CACHE_PATH", Path.Combine(DataPath, "cache"));
 		Environment.SetEnvironmentVariable("STANDIN_WWW_BASE", null);
+		NewProcess();
+	}
+
+	// A new process's engine and statics; the save folder stays.
+	void NewProcess()
+	{
 		Engine.Reset();
 		foreach (KeyValuePair<FieldInfo, object> s in statics) {
 			if (s.Value is IDictionary) {
@@ -41,6 +47,18 @@ public class TestGame : IDisposable
 	public void Start()
 	{
 		server = StandInServer.Start();
+		Host.Start(server.BaseUrl);
+	}
+
+	/// <summary>
+	/// Quits and starts the game again on the same device (save folder) and server, as a new process.
+	/// </summary>
+	public void Restart()
+	{
+		List<Exception> thrown = new List<Exception>(Engine.Exceptions);
+		Engine.Quit();
+		NewProcess();
+		Engine.Exceptions.AddRange(thrown);
 		Host.Start(server.BaseUrl);
 	}
 
