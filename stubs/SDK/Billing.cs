@@ -69,7 +69,8 @@ public class AndroidInAppPurchaseManager {
 
     public void Consume(string sku) {
         GooglePurchaseTemplate purchase = Inventory.Purchases.Find(p => p.SKU == sku);
-        if (purchase != null) Inventory.Purchases.Remove(purchase);
+        // A new list, as the store's own later answer would leave the game's loop over the old one intact.
+        if (purchase != null) Inventory.Purchases = Inventory.Purchases.FindAll(p => p != purchase);
         else purchase = new GooglePurchaseTemplate { SKU = sku };
         Engine.Print("billing: Consume(" + sku + ")");
         if (ActionProductConsumed != null) ActionProductConsumed(new BillingResult(true, purchase));
