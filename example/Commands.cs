@@ -31,15 +31,20 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// The active object of that name ("PARENT/NAME" where names repeat); null when there is none.
+	/// The active object of that name ("PARENT/NAME", or a longer path of parents, where names
+	/// repeat); null when there is none.
 	/// </summary>
 	public static GameObject Find(string path)
 	{
 		string[] parts = path.Split('/');
-		string name = parts[parts.Length - 1];
-		string parent = parts.Length > 1 ? parts[parts.Length - 2] : null;
 		foreach (GameObject go in Active()) {
-			if (go.name == name && (parent == null || (go.transform.parent != null && go.transform.parent.name == parent))) {
+			Transform t = go.transform;
+			int i = parts.Length - 1;
+			while (i >= 0 && t != null && t.name == parts[i]) {
+				t = t.parent;
+				i--;
+			}
+			if (i < 0) {
 				return go;
 			}
 		}

@@ -950,9 +950,9 @@ public class game_play_script : MonoSingleton<game_play_script> {
 			data.have = 1;
 			ClassSingleton<DataPaser>.Instance.setPhotoData(data);
 
-			TweenAlpha _TweenAlpha = ClassSingleton<TweenScript>.Instance.setTweenAlpha(object_illust, 0.1f, 1.5f, 1f, 0f);
-			EventDelegate onTween_finished = ClassSingleton<TweenScript>.Instance.setEventDelegate(object_illust, this.gameObject.GetComponent<game_play_script>(), "animationEnd");
-			EventDelegate.Add(_TweenAlpha.onFinished, onTween_finished);
+			// The fade-in's callback (animationEnd, or animationEnd2 on endings) stays on the tween
+			// and moves the story on after this fade-out.
+			ClassSingleton<TweenScript>.Instance.setTweenAlpha(object_illust, 0.1f, 1.5f, 1f, 0f);
 		}
 		else if("btn_gold".Equals(button.name))
 		{
