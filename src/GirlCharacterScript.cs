@@ -9,11 +9,6 @@ public class GirlCharacterScript : MonoBehaviour {
 	public UISprite body;
 	public UISprite face;
 
-	public int animeNo;
-	public string faceName = string.Empty;
-	public bool styleOn;
-	public bool bikini;
-
 	public void characterEnabled(bool on){
 		gameObject.SetActive(on);
 	}
@@ -23,14 +18,10 @@ public class GirlCharacterScript : MonoBehaviour {
 	/// keeps the current face.
 	/// </summary>
 	public void characterSetting(int animeNo, string faceName, bool styleOn, bool bikini){
-		this.animeNo = animeNo;
-		this.styleOn = styleOn;
-		this.bikini = bikini;
 		gameObject.SetActive(true);
 		string look = bikini ? "bikini" : (styleOn ? "style" : "basic");
 		body.spriteName = look + "_" + animeNo;
 		if(!string.IsNullOrEmpty(faceName)){
-			this.faceName = faceName;
 			face.spriteName = faceName;
 		}
 	}

@@ -741,7 +741,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 	public void setItemPurchase(int itemType, int itemIndex)
 	{		
 		// Item type 2 is ignored on purchase, and other types block the right-hand buttons until
-		// home restarts.
+		// the style change ends.
 		if(itemType != 2){
 			Prefs.setPrefsBoolean(Prefs.CHANGE_CLICK_OFF, true);
 						

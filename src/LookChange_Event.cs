@@ -46,12 +46,10 @@ public class LookChange_Event : EventManager {
 		girls[girlNo].characterSetting(0, string.Empty, bought && girlData.lookChange == 1, false);
 	}
 
-	void saveLook(int buyLook, int lookChange){
-		GirlData data = new GirlData();
-		data.girlNo = girlNo + 1;
-		data.buyLook = buyLook;
-		data.lookChange = lookChange;
-		ClassSingleton<DataPaser>.Instance.setGirlData(data);
+	void saveLook(int lookChange){
+		girlData.buyLook = 1;
+		girlData.lookChange = lookChange;
+		ClassSingleton<DataPaser>.Instance.setGirlData(girlData);
 		showState();
 	}
 
@@ -64,10 +62,10 @@ public class LookChange_Event : EventManager {
 			}
 			Prefs.setPrefsGold(-Strings.GIRL_LOOK[girlNo]);
 			viewGoldUI();
-			saveLook(1, 1);
+			saveLook(1);
 		}else if(gui.name.Equals("btn_toggle")){
 			if(girlData.buyLook == 1){
-				saveLook(1, girlData.lookChange == 1 ? 0 : 1);
+				saveLook(girlData.lookChange == 1 ? 0 : 1);
 			}
 		}else if(gui.name.Equals("btn_gold")){
 			iGoSingleTone<Popup>.Instance.OpenPopUP("buyGold", null, null);

@@ -16,11 +16,11 @@ public class characterMenScript : MonoBehaviour {
 	/// </summary>
 	public void characterSetting(string faceName, bool bikini = false){
 		face.spriteName = string.IsNullOrEmpty(faceName) ? ImgDatas.CHARACTER_MEN_FACE[0] : faceName;
-		hair.spriteName = spriteOf(ImgDatas.CHARACTER_MEN_HAIR, Prefs.getPrefsInt(Prefs.MEN_ITEM_ON + "_1"), ImgDatas.CHARACTER_MEN_HAIR[0]);
+		wear(1, Prefs.getPrefsInt(Prefs.MEN_ITEM_ON + "_1"));
 		if(bikini){
 			clothes.spriteName = "bikini";
 		}else{
-			clothes.spriteName = spriteOf(ImgDatas.CHARACTER_MEN_CLOTHES, Prefs.getPrefsInt(Prefs.MEN_ITEM_ON + "_0"), "b_c_0");
+			wear(0, Prefs.getPrefsInt(Prefs.MEN_ITEM_ON + "_0"));
 		}
 	}
 
@@ -30,11 +30,7 @@ public class characterMenScript : MonoBehaviour {
 	/// CHANGE_CLICK_OFF meanwhile).
 	/// </summary>
 	public void characterStyleChange(int itemType, int itemIndex, int mode){
-		if(itemType == 0){
-			clothes.spriteName = spriteOf(ImgDatas.CHARACTER_MEN_CLOTHES, itemIndex, "b_c_0");
-		}else if(itemType == 1){
-			hair.spriteName = spriteOf(ImgDatas.CHARACTER_MEN_HAIR, itemIndex, ImgDatas.CHARACTER_MEN_HAIR[0]);
-		}
+		wear(itemType, itemIndex);
 		if(mode == 0){
 			StartCoroutine(changeEnd());
 		}
@@ -45,10 +41,12 @@ public class characterMenScript : MonoBehaviour {
 		PlayerPrefs.DeleteKey(Prefs.CHANGE_CLICK_OFF);
 	}
 
-	string spriteOf(string[] names, int index, string none){
-		if(index < 0 || index >= names.Length){
-			return none;
+	// An index outside the table gives the default clothes or the first hair.
+	void wear(int itemType, int itemIndex){
+		if(itemType == 0){
+			clothes.spriteName = itemIndex >= 0 && itemIndex < ImgDatas.CHARACTER_MEN_CLOTHES.Length ? ImgDatas.CHARACTER_MEN_CLOTHES[itemIndex] : "b_c_0";
+		}else if(itemType == 1){
+			hair.spriteName = itemIndex >= 0 && itemIndex < ImgDatas.CHARACTER_MEN_HAIR.Length ? ImgDatas.CHARACTER_MEN_HAIR[itemIndex] : ImgDatas.CHARACTER_MEN_HAIR[0];
 		}
-		return names[index];
 	}
 }

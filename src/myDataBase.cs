@@ -6,16 +6,7 @@ using System.Collections;
 /// </summary>
 public class myDataBase {
 
-	static myDataBase _instance;
-
-	public static myDataBase instance {
-		get {
-			if (_instance == null) {
-				_instance = new myDataBase();
-			}
-			return _instance;
-		}
-	}
+	public static myDataBase instance = new myDataBase();
 
 	/// <summary>
 	/// "POST" sends postData ("k=v&amp;k2=v2") as form fields; any other method is a GET of

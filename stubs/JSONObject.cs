@@ -8,7 +8,7 @@ public class JSONObject {
 	public string str;	// a string's value, or a number's / boolean's text
 	public float n;		// a number (or a string holding one)
 	public List<JSONObject> list;	// array items or object values
-	public List<string> keys;	// object field names, matching list
+	List<string> keys;	// object field names, matching list
 	JsonValueKind mKind;	// Undefined when the text was not JSON
 
 	public JSONObject(string json) : this(json, -2, false, false) { }

@@ -10,7 +10,7 @@ public class AudioSubItem {
 }
 
 public class AudioItem {
-	public enum LoopMode { DoNotLoop, LoopSubitem, LoopSequence }
+	public enum LoopMode { LoopSubitem }
 
 	public string Name;
 	public LoopMode Loop;
@@ -64,11 +64,8 @@ public static class AudioController {
 	}
 
 	public static void PlayMusic(string audioId) {
-		if (GetAudioItem(audioId) == null) { Start(audioId); return; }
-		StopMusic();
-		mMusic = audioId;
-		Start(audioId);
-		Engine.Print("music: " + audioId);
+		if (GetAudioItem(audioId) != null) { StopMusic(); mMusic = audioId; }
+		if (Start(audioId)) Engine.Print("music: " + audioId);
 	}
 
 	public static void Stop(string audioId) {

@@ -22,11 +22,11 @@ public class EventDelegate {
 
 	public EventDelegate(Action call) { mAction = call; }
 
-	// One slot per parameter of the target method.
+	// One slot per parameter of the target method (found as the engine finds messages: none or one).
 	public Parameter[] parameters {
 		get {
 			if (mParameters == null) {
-				MethodInfo m = FindMethod();
+				MethodInfo m = (object)mTarget == null ? null : Engine.Method(mTarget.GetType(), mMethodName, true);
 				mParameters = new Parameter[m == null ? 0 : m.GetParameters().Length];
 				for (int i = 0; i < mParameters.Length; i++) mParameters[i] = new Parameter();
 			}
@@ -34,34 +34,15 @@ public class EventDelegate {
 		}
 	}
 
-	MethodInfo FindMethod() {
-		if ((object)mTarget == null) return null;
-		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-		for (Type t = mTarget.GetType(); t != null; t = t.BaseType)
-			foreach (MethodInfo m in t.GetMethods(flags))
-				if (m.Name == mMethodName) return m;
-		return null;
-	}
-
-	// Calls the method; false when there is nothing to call (no method, or the target is destroyed).
-	public bool Execute() {
-		if (mAction != null) { mAction(); return true; }
-		if (mTarget == null) return false;
-		MethodInfo m = FindMethod();
-		if (m == null) { Debug.LogWarning("EventDelegate: no method " + mMethodName + " on " + mTarget.GetType().Name); return false; }
-		ParameterInfo[] ps = m.GetParameters();
-		object[] args = new object[ps.Length];
-		for (int i = 0; i < args.Length; i++) {
-			Parameter p = parameters.Length > i ? parameters[i] : null;
-			args[i] = p != null && p.obj != null ? p.obj : (ps[i].ParameterType.IsValueType ? Activator.CreateInstance(ps[i].ParameterType) : null);
-		}
-		m.Invoke(mTarget, BindingFlags.DoNotWrapExceptions, null, args, null);
-		return true;
+	// Calls the method, as the engine sends a message; nothing when the target is destroyed.
+	void Execute() {
+		if (mAction != null) mAction();
+		else if (mTarget != null && !Engine.Call(mTarget, mMethodName, parameters.Length > 0 ? parameters[0].obj : null, true))
+			Debug.LogWarning("EventDelegate: no method " + mMethodName + " on " + mTarget.GetType().Name);
 	}
 
 	// Runs every delegate of the list (a copy, so callbacks may change the list).
 	public static void Execute(List<EventDelegate> list) {
-		if (list == null) return;
 		foreach (EventDelegate d in list.ToArray()) d.Execute();
 	}
 
@@ -78,7 +59,7 @@ public class EventDelegate {
 		Parameter[] a = parameters, b = o.parameters;
 		if (a.Length != b.Length) return false;
 		for (int i = 0; i < a.Length; i++)
-			if (!ReferenceEquals(a[i] == null ? null : a[i].obj, b[i] == null ? null : b[i].obj)) return false;
+			if (!ReferenceEquals(a[i].obj, b[i].obj)) return false;
 		return true;
 	}
 }

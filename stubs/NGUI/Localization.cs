@@ -1,7 +1,6 @@
 // Stand-in for NGUI's Localization: texts by key from Resources/Localization.csv (header KEY,<language>...), one column per language.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text;
 using UnityEngine;
 
@@ -16,10 +15,8 @@ public static class Localization {
 		set { mLanguage = value; }
 	}
 
-	public static string Get(string key) { return Get(key, true); }
-
 	// The text in the current language's column (else the first column); a missing key returns the key.
-	public static string Get(string key, bool warnIfMissing) {
+	public static string Get(string key, bool warnIfMissing = true) {
 		Load();
 		string[] row;
 		if (key != null && mTable.TryGetValue(key, out row) && row.Length > 0) {
@@ -34,9 +31,9 @@ public static class Localization {
 		if (mTable != null) return;
 		mTable = new Dictionary<string, string[]>();
 		mLanguages = new string[0];
-		string path = Path.Combine(AppContext.BaseDirectory, "Resources", "Localization.csv");
-		if (!File.Exists(path)) { Debug.LogWarning("Localization: no " + path); return; }
-		List<List<string>> rows = ReadCsv(File.ReadAllText(path));
+		TextAsset csv = Resources.Load("Localization") as TextAsset;
+		if (csv == null) { Debug.LogWarning("Localization: no Resources/Localization"); return; }
+		List<List<string>> rows = ReadCsv(csv.text);
 		if (rows.Count == 0) return;
 		mLanguages = rows[0].GetRange(1, rows[0].Count - 1).ToArray();
 		for (int i = 1; i < rows.Count; i++)

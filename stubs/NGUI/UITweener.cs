@@ -1,9 +1,10 @@
 // Stand-in for NGUI's UITweener and its TweenAlpha/TweenScale/TweenPosition/TweenColor/TweenRotation: linear tweens over game time.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong }
 
 	public Style style = Style.Once;
 	public float duration = 1f;
@@ -13,8 +14,8 @@ public abstract class UITweener : MonoBehaviour {
 	bool mForward = true;
 	float mElapsed;	// seconds since the (re)start, delay included
 
-	// Sets the tweened value for factor f (0 = from, 1 = to).
-	protected abstract void Sample(float f);
+	// Sets the tweened value for factor f (0 = from, 1 = to); nothing for tweens of what the stand-in does not keep.
+	protected virtual void Sample(float f) { }
 
 	public void ResetToBeginning() {
 		mElapsed = 0f;
@@ -33,8 +34,7 @@ public abstract class UITweener : MonoBehaviour {
 		mElapsed += Time.deltaTime;
 		if (mElapsed < delay) return;
 		float t = duration > 0f ? (mElapsed - delay) / duration : 1f;
-		if (style == Style.Loop) t = t % 1f;
-		else if (style == Style.PingPong) { t = t % 2f; if (t > 1f) t = 2f - t; }
+		if (style == Style.PingPong) { t = t % 2f; if (t > 1f) t = 2f - t; }
 		else if (t >= 1f) {
 			Sample(mForward ? 1f : 0f);
 			enabled = false;	// before the callbacks, so one of them may restart this tween
@@ -44,20 +44,16 @@ public abstract class UITweener : MonoBehaviour {
 		Sample(mForward ? t : 1f - t);
 	}
 
-	// Shared part of the static Begin helpers: reuse (or add) the tweener and restart it forward.
-	protected static T Prepare<T>(GameObject go, float duration) where T : UITweener {
+	// Shared part of the static Begin helpers: the object's tweener (added when missing), its from and to set by
+	// fromTo, restarted forward.
+	protected static T Begin<T>(GameObject go, float duration, float delay, Action<T> fromTo) where T : UITweener {
 		T tw = go.GetComponent<T>();
-		if (tw == null) tw = go.AddComponent<T>();
 		tw.duration = duration;
-		tw.delay = 0f;
-		tw.mForward = true;
-		return tw;
-	}
-
-	protected static T Restart<T>(T tw) where T : UITweener {
-		tw.ResetToBeginning();
-		if (tw.duration <= 0f) tw.Sample(1f);
+		tw.delay = delay;
+		fromTo(tw);
 		tw.Play(true);
+		tw.ResetToBeginning();
+		if (duration <= 0f) tw.Sample(1f);
 		return tw;
 	}
 }
@@ -70,11 +66,7 @@ public class TweenAlpha : UITweener {
 	protected override void Sample(float f) { value = from + (to - from) * f; }
 
 	public static TweenAlpha Begin(GameObject go, float duration, float alpha, float delay) {
-		TweenAlpha tw = Prepare<TweenAlpha>(go, duration);
-		tw.from = tw.value;
-		tw.to = alpha;
-		tw.delay = delay;
-		return Restart(tw);
+		return Begin<TweenAlpha>(go, duration, delay, tw => { tw.from = tw.value; tw.to = alpha; });
 	}
 }
 
@@ -85,10 +77,7 @@ public class TweenScale : UITweener {
 	protected override void Sample(float f) { transform.localScale = from + (to - from) * f; }
 
 	public static TweenScale Begin(GameObject go, float duration, Vector3 scale) {
-		TweenScale tw = Prepare<TweenScale>(go, duration);
-		tw.from = go.transform.localScale;
-		tw.to = scale;
-		return Restart(tw);
+		return Begin<TweenScale>(go, duration, 0f, tw => { tw.from = go.transform.localScale; tw.to = scale; });
 	}
 }
 
@@ -99,28 +88,14 @@ public class TweenPosition : UITweener {
 	protected override void Sample(float f) { transform.localPosition = from + (to - from) * f; }
 
 	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) {
-		TweenPosition tw = Prepare<TweenPosition>(go, duration);
-		tw.from = go.transform.localPosition;
-		tw.to = pos;
-		return Restart(tw);
+		return Begin<TweenPosition>(go, duration, 0f, tw => { tw.from = go.transform.localPosition; tw.to = pos; });
 	}
 }
 
-public class TweenColor : UITweener {
-	public Color from = Color.white;
-	public Color to = Color.white;
-	public Color value = Color.white;
+// Colours and rotations are not kept by the stand-in engine: these tweens only run and finish.
+public class TweenColor : UITweener { }
 
-	protected override void Sample(float f) {
-		value = new Color(from.r + (to.r - from.r) * f, from.g + (to.g - from.g) * f, from.b + (to.b - from.b) * f, from.a + (to.a - from.a) * f);
-	}
-}
-
-// Euler angles; only stored (the stand-in engine draws nothing).
 public class TweenRotation : UITweener {
 	public Vector3 from;
 	public Vector3 to;
-	public Vector3 value;
-
-	protected override void Sample(float f) { value = from + (to - from) * f; }
 }

@@ -29,8 +29,7 @@ public class AndroidInAppPurchaseManager {
     public static event Action<BillingResult> ActionBillingSetupFinished;
     public static event Action<BillingResult> ActionRetrieveProducsFinished;
 
-    static readonly AndroidInAppPurchaseManager client = new AndroidInAppPurchaseManager();
-    public static AndroidInAppPurchaseManager Client { get { return client; } }
+    public static AndroidInAppPurchaseManager Client { get; } = new AndroidInAppPurchaseManager();
 
     static readonly HashSet<string> paidSkus = new HashSet<string>();
 

@@ -7,8 +7,7 @@ public class Day7ADLib {
     public enum Orientation { Portrait }
     public enum AniType { none, scale }
 
-    static readonly Day7ADLib instance = new Day7ADLib();
-    public static Day7ADLib Instance { get { return instance; } }
+    public static Day7ADLib Instance { get; } = new Day7ADLib();
 
     public static event Action<bool> InitAdComplete;
 
@@ -44,8 +43,7 @@ public class Day7ADLib {
 }
 
 public class Day7OfferwallAds {
-    static readonly Day7OfferwallAds instance = new Day7OfferwallAds();
-    public static Day7OfferwallAds Instance { get { return instance; } }
+    public static Day7OfferwallAds Instance { get; } = new Day7OfferwallAds();
 
     public static event Action<int> Event_OfferwallSuccess;
 
@@ -66,8 +64,7 @@ public class Day7OfferwallAds {
 }
 
 public class Day7VideoAdManager {
-    static readonly Day7VideoAdManager instance = new Day7VideoAdManager();
-    public static Day7VideoAdManager Instance { get { return instance; } }
+    public static Day7VideoAdManager Instance { get; } = new Day7VideoAdManager();
 
     public event Action Day7VideoAdFinished;
 
@@ -78,8 +75,7 @@ public class Day7VideoAdManager {
 }
 
 public class Day7SDKSettings {
-    static readonly Day7SDKSettings instance = new Day7SDKSettings();
-    public static Day7SDKSettings Instance { get { return instance; } }
+    public static Day7SDKSettings Instance { get; } = new Day7SDKSettings();
 
     public bool OfferwallAdpopcornLiveOps = false;
 }

@@ -30,8 +30,7 @@ public static class AndroidToast {
 }
 
 public class TwitterManager {
-    static readonly TwitterManager instance = new TwitterManager();
-    public static TwitterManager Instance { get { return instance; } }
+    public static TwitterManager Instance { get; } = new TwitterManager();
 
     public event Action<bool> OnTwitterPostSuccess;
 
@@ -46,7 +45,6 @@ public static class ScreenshotManager {
 
     // Writes an empty (blank) image file under persistentDataPath and reports its path.
     public static void SaveImage(Texture2D texture, string fileName, string a, string b) {
-        Directory.CreateDirectory(Application.persistentDataPath);
         string path = Path.Combine(Application.persistentDataPath, fileName + "." + a);
         File.WriteAllBytes(path, new byte[0]);
         Engine.Print("screenshot: saved " + path);

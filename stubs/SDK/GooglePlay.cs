@@ -119,9 +119,9 @@ public class GooglePlaySavedGamesManager {
     public void CreateNewSnapshot(string name, string description, Texture2D coverImage, string data, long ticks) {
         Directory.CreateDirectory(Folder);
         string desc = (description ?? "").Replace('\n', ' ');
-        File.WriteAllText(Path.Combine(Folder, name + ".snapshot"), desc + "\n" + ticks + "\n" + data);
-        GP_SnapshotMeta meta = new GP_SnapshotMeta { Title = name, Description = desc, LastModifiedTimestamp = ticks };
-        GP_SpanshotLoadResult result = new GP_SpanshotLoadResult(true, "Snapshot saved: " + name, new GP_Snapshot { meta = meta, stringData = data });
+        string file = Path.Combine(Folder, name + ".snapshot");
+        File.WriteAllText(file, desc + "\n" + ticks + "\n" + data);
+        GP_SpanshotLoadResult result = new GP_SpanshotLoadResult(true, "Snapshot saved: " + name, Read(file));
         Engine.Print("google play: " + result.Message);
         if (ActionGameSaveResult != null) ActionGameSaveResult(result);
     }

@@ -18,35 +18,25 @@ public class StandInServer {
 
     HttpListener listener;
     JsonArray coupons, events, products;
-    int lastUser;
-    // Per-server state: "user|code" used coupons, "user|evtId" confirmed events, verified order ids, user -> bought product ids.
-    readonly HashSet<string> usedCoupons = new HashSet<string>(), confirmedEvents = new HashSet<string>(), orders = new HashSet<string>();
-    readonly Dictionary<string, List<string>> bills = new Dictionary<string, List<string>>();
-
+    State state = new State();
     string stateFile;
 
     public string BaseUrl { get; private set; }
 
-    // The state, kept in stateFile when one is given, so a restarted server remembers its users as the real ones do.
-    class Saved {
+    // Per-server state, kept in stateFile when one is given, so a restarted server remembers its users as the real ones do:
+    // "user|code" used coupons, "user|evtId" confirmed events, verified order ids, user -> bought product ids.
+    class State {
         public int lastUser { get; set; }
-        public HashSet<string> usedCoupons { get; set; }
-        public HashSet<string> confirmedEvents { get; set; }
-        public HashSet<string> orders { get; set; }
-        public Dictionary<string, List<string>> bills { get; set; }
+        public HashSet<string> usedCoupons { get; set; } = new HashSet<string>();
+        public HashSet<string> confirmedEvents { get; set; } = new HashSet<string>();
+        public HashSet<string> orders { get; set; } = new HashSet<string>();
+        public Dictionary<string, List<string>> bills { get; set; } = new Dictionary<string, List<string>>();
     }
 
     public static StandInServer Start(string stateFile = null) {
         StandInServer s = new StandInServer();
         s.stateFile = stateFile;
-        if (stateFile != null && File.Exists(stateFile)) {
-            Saved saved = JsonSerializer.Deserialize<Saved>(File.ReadAllText(stateFile));
-            s.lastUser = saved.lastUser;
-            s.usedCoupons.UnionWith(saved.usedCoupons);
-            s.confirmedEvents.UnionWith(saved.confirmedEvents);
-            s.orders.UnionWith(saved.orders);
-            foreach (KeyValuePair<string, List<string>> kv in saved.bills) s.bills[kv.Key] = kv.Value;
-        }
+        if (stateFile != null && File.Exists(stateFile)) s.state = JsonSerializer.Deserialize<State>(File.ReadAllText(stateFile));
         s.coupons = Load("coupons.json");
         s.events = Load("events.json");
         s.products = Load("products.json");
@@ -79,17 +69,12 @@ public class StandInServer {
             HttpListenerContext c;
             try { c = listener.GetContext(); } catch (Exception) { return; }
             int status = 200;
-            string type = "text/plain";
             byte[] body;
-            try { body = Answer(c.Request, ref status, ref type); }
+            try { body = Answer(c.Request, ref status); }
             catch (Exception e) { status = 500; body = Encoding.UTF8.GetBytes(e.Message); }
-            if (stateFile != null) {
-                Saved saved = new Saved { lastUser = lastUser, usedCoupons = usedCoupons, confirmedEvents = confirmedEvents, orders = orders, bills = bills };
-                File.WriteAllText(stateFile, JsonSerializer.Serialize(saved));
-            }
+            if (stateFile != null) File.WriteAllText(stateFile, JsonSerializer.Serialize(state));
             try {
                 c.Response.StatusCode = status;
-                c.Response.ContentType = type;
                 c.Response.ContentLength64 = body.Length;
                 c.Response.OutputStream.Write(body, 0, body.Length);
                 c.Response.Close();
@@ -97,7 +82,7 @@ public class StandInServer {
         }
     }
 
-    byte[] Answer(HttpListenerRequest req, ref int status, ref string type) {
+    byte[] Answer(HttpListenerRequest req, ref int status) {
         string path = req.Url.AbsolutePath;
         Dictionary<string, string> p = Params(req.Url.Query.TrimStart('?'));
         if (req.HasEntityBody) {
@@ -117,7 +102,6 @@ public class StandInServer {
             status = 404;
             return Encoding.UTF8.GetBytes("unknown path " + path);
         }
-        type = "application/json; charset=utf-8";
         return Encoding.UTF8.GetBytes(reply.ToJsonString(Json));
     }
 
@@ -159,8 +143,8 @@ public class StandInServer {
         string user = Get(p, "userId"), seg = path.Substring(path.LastIndexOf('/') + 1);
         if (path == "/") {
             // user-ID host (CouponID: "http://pk?AppPackage=...")
-            lastUser++;
-            return new JsonObject { ["code"] = ok, ["userId"] = "U" + lastUser.ToString("D6") };
+            state.lastUser++;
+            return new JsonObject { ["code"] = ok, ["userId"] = "U" + state.lastUser.ToString("D6") };
         }
         if (path.EndsWith("/v3/PurchaseVerification", StringComparison.Ordinal)) return Verify(p);
         switch (seg) {
@@ -172,14 +156,14 @@ public class StandInServer {
             string code = Get(p, "cpCode"), key = user + "|" + code.ToUpperInvariant();
             JsonNode cp = coupons.FirstOrDefault(c => string.Equals((string)c["code"], code, StringComparison.OrdinalIgnoreCase));
             if (seg == "confCoupon.ctv") {
-                if (usedCoupons.Contains(key)) return Code(ok, "coupon use confirmed");
+                if (state.usedCoupons.Contains(key)) return Code(ok, "coupon use confirmed");
                 return cp == null ? Code("IC", "invalid coupon number") : Code("NUC", "coupon not used by this user");
             }
             if (cp == null) return Code("IC", "invalid coupon number");
             if (!Before(cp, "endDate")) return Code("CUBU", "coupon period is over");
-            if (usedCoupons.Contains(key)) return Code("CEA", "coupon already used");
+            if (state.usedCoupons.Contains(key)) return Code("CEA", "coupon already used");
             if (seg == "confEvtComp.ctv") {
-                usedCoupons.Add(key);
+                state.usedCoupons.Add(key);
                 return Code(ok, "coupon used");
             }
             JsonObject reply = Code(ok, (string)cp["desc"]);
@@ -189,7 +173,7 @@ public class StandInServer {
         case "excuteGetEvt.ctv": {
             JsonArray list = new JsonArray();
             foreach (JsonNode e in events) {
-                if (Running(e) && !confirmedEvents.Contains(user + "|" + (string)e["evtId"])) list.Add(e.DeepClone());
+                if (Running(e) && !state.confirmedEvents.Contains(user + "|" + (string)e["evtId"])) list.Add(e.DeepClone());
             }
             JsonObject reply = Code(ok, "events");
             reply["data"] = list;
@@ -199,7 +183,7 @@ public class StandInServer {
             string id = Get(p, "evtId"), app = Get(p, "appId");
             JsonNode ev = events.FirstOrDefault(e => (string)e["evtId"] == id && (app == "" || (string)e["appId"] == app));
             if (ev == null || !Running(ev)) return Code("NE", "no such running event");
-            if (!confirmedEvents.Add(user + "|" + id)) return Code("EAC", "event already confirmed");
+            if (!state.confirmedEvents.Add(user + "|" + id)) return Code("EAC", "event already confirmed");
             return Code(ok, "event confirmed");
         }
         case "ProductList":
@@ -207,7 +191,7 @@ public class StandInServer {
         case "UserBillLogList": {
             JsonArray list = new JsonArray();
             List<string> bought;
-            if (bills.TryGetValue(Get(p, "user_id"), out bought)) {
+            if (state.bills.TryGetValue(Get(p, "user_id"), out bought)) {
                 foreach (string id in bought) list.Add(new JsonObject { ["product_id"] = id });
             }
             return Item("10000", "ok", new JsonObject { ["billLogList"] = list });
@@ -230,10 +214,10 @@ public class StandInServer {
         } catch (Exception) { }
         if (string.IsNullOrEmpty(order) || !products.Any(x => (string)x["product_id"] == sku))
             return Item("40019", "unknown order or product", new JsonObject());
-        if (!orders.Add(order)) return Item("40019", "order already verified", new JsonObject());
+        if (!state.orders.Add(order)) return Item("40019", "order already verified", new JsonObject());
         string user = Get(p, "user_id");
-        if (!bills.ContainsKey(user)) bills[user] = new List<string>();
-        bills[user].Add(sku);
+        if (!state.bills.ContainsKey(user)) state.bills[user] = new List<string>();
+        state.bills[user].Add(sku);
         return Item("10000", "ok", new JsonObject { ["product_id"] = sku, ["order_id"] = order });
     }
 }

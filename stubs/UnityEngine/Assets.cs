@@ -2,24 +2,20 @@
 // blank placeholders with a name.
 namespace UnityEngine {
 
-public class Texture2D : Object {
-	public int width { get; private set; }
-	public int height { get; private set; }
-	public Texture2D(int width, int height) { this.width = width; this.height = height; }
-}
+public class Texture2D : Object { }
 
 public class Sprite : Object {
 	public Texture2D texture { get; private set; }
-	// A blank sprite (on a blank 1x1 texture) of that name.
+	// A blank sprite (on a blank texture) of that name.
 	public Sprite(string name) {
 		this.name = name;
-		texture = new Texture2D(1, 1) { name = name };
+		texture = new Texture2D { name = name };
 	}
 }
 
 public class AudioClip : Object {
-	public float length { get; private set; }
-	public AudioClip(string name, float length = 1f) { this.name = name; this.length = length; }
+	public float length { get { return 1f; } }
+	public AudioClip(string name) { this.name = name; }
 }
 
 public class TextAsset : Object {

@@ -8,14 +8,10 @@ public class Component : Object {
 	internal GameObject go;
 
 	public GameObject gameObject { get { return go; } }
-	public Transform transform { get { return go == null ? null : go.transform; } }
-	public override string name {
-		get { return go != null ? go.name : base.name; }
-		set { if (go != null) go.name = value; else base.name = value; }
-	}
-	public T GetComponent<T>() { return go == null ? default(T) : go.GetComponent<T>(); }
-	public T[] GetComponents<T>() { return go == null ? new T[0] : go.GetComponents<T>(); }
-	public void SendMessage(string methodName, object value = null) { if (go != null) go.SendMessage(methodName, value); }
+	public Transform transform { get { return go.transform; } }
+	public override string name { get { return go.name; } set { go.name = value; } }
+	public T GetComponent<T>() { return go.GetComponent<T>(); }
+	public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 }
 
 public class Behaviour : Component {
@@ -32,10 +28,8 @@ public class MonoBehaviour : Behaviour {
 
 	public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
 	public void StopAllCoroutines() { Engine.StopRoutines(this); }
-	public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 	public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 	public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-	public void CancelInvoke() { Engine.CancelInvokes(this, null); }
 }
 
 // Positions are plain sums of local positions (no rotation or scale).
@@ -50,26 +44,20 @@ public class Transform : Component {
 		set { localPosition = parentT == null ? value : value - parentT.position; }
 	}
 
-	public Transform parent { get { return parentT; } set { SetParent(value); } }
+	public Transform parent { get { return parentT; } }
 	public void SetParent(Transform p) { Engine.Reparent(this, p); }
 	public int childCount { get { return children.Count; } }
 	public Transform GetChild(int index) { return children[index]; }
 
-	// Direct child by name ("a/b" walks down); a missing child is made empty and active,
-	// standing in for what the scene data would hold.
+	// Direct child by name; a missing child is made empty and active, standing in for what the scene data would hold.
 	public Transform Find(string n) {
-		if (go == null || go.destroyed) return null;
-		Transform t = this;
-		foreach (string part in n.Split('/')) {
-			if (part.Length == 0) continue;
-			Transform c = t.children.Find(x => x.name == part);
-			if (c == null) {
-				c = new GameObject(part).transform;
-				c.SetParent(t);
-			}
-			t = c;
+		if (go.destroyed) return null;
+		Transform c = children.Find(x => x.name == n);
+		if (c == null) {
+			c = new GameObject(n).transform;
+			c.SetParent(this);
 		}
-		return t;
+		return c;
 	}
 }
 }

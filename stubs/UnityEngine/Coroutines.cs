@@ -3,10 +3,8 @@ using System.Collections;
 
 namespace UnityEngine {
 
-public class YieldInstruction { }
-
 // Returned by StartCoroutine; yielding it waits until that routine ends.
-public sealed class Coroutine : YieldInstruction {
+public sealed class Coroutine {
 	internal MonoBehaviour owner;
 	internal IEnumerator body;
 	internal bool done;
@@ -16,17 +14,16 @@ public sealed class Coroutine : YieldInstruction {
 }
 
 // Waits in game time (scaled by Time.timeScale).
-public sealed class WaitForSeconds : YieldInstruction {
+public sealed class WaitForSeconds {
 	internal readonly float seconds;
 	public WaitForSeconds(float seconds) { this.seconds = seconds; }
 }
 
 // Resumes on the next frame.
-public sealed class WaitForEndOfFrame : YieldInstruction { }
+public sealed class WaitForEndOfFrame { }
 
 // Scene loads finish at once.
-public class AsyncOperation : YieldInstruction {
+public class AsyncOperation {
 	public bool isDone { get { return true; } }
-	public float progress { get { return 1f; } }
 }
 }

@@ -9,7 +9,7 @@ using System.Reflection;
 namespace UnityEngine {
 
 public static class Engine {
-	public const float FrameTime = 1f / 30f;
+	internal const float FrameTime = 1f / 30f;
 	public static bool quitRequested;
 	public static readonly List<string> Output = new List<string>();
 	// Exceptions thrown by scripts (messages, coroutines, invokes, scene makers); printed and kept.
@@ -45,7 +45,6 @@ public static class Engine {
 		Time.deltaTime = FrameTime * Time.timeScale;
 		Time.now += (double)FrameTime * Time.timeScale;
 		Time.real += FrameTime;
-		keysNow.Clear();
 		keysNow.UnionWith(keysQueued);
 		keysQueued.Clear();
 		foreach (MonoBehaviour b in scripts.ToArray()) {
@@ -55,15 +54,12 @@ public static class Engine {
 			if (b.live && b.started) Call(b, "Update", null, false);
 		}
 		foreach (Coroutine c in routines.ToArray()) {
-			if (c.done) continue;
-			if (c.owner == null || (c.owner.go != null && !c.owner.go.activeInHierarchy)) { c.done = true; continue; }
-			bool ready = c.wait != null ? c.wait.done : frame > c.frame && Time.time >= c.wake;
-			if (ready) Step(c);
+			if (!c.done && (c.wait != null ? c.wait.done : frame > c.frame && Time.time >= c.wake)) Step(c);
 		}
 		routines.RemoveAll(c => c.done);
 		foreach (Invoker i in invokes.ToArray()) {
 			if (!invokes.Contains(i) || Time.time < i.at) continue;
-			if (i.rate < 0) invokes.Remove(i); else i.at += i.rate;
+			i.at += i.rate;
 			Call(i.owner, i.name, null, false);
 		}
 		keysNow.Clear();
@@ -79,7 +75,7 @@ public static class Engine {
 
 	static void Broadcast(string message, object arg, bool hasArg) {
 		foreach (MonoBehaviour b in scripts.ToArray()) {
-			if (b.awoken && b.go != null && b.go.activeInHierarchy) Call(b, message, arg, hasArg);
+			if (b.awoken && b.go.activeInHierarchy) Call(b, message, arg, hasArg);
 		}
 	}
 
@@ -131,8 +127,6 @@ public static class Engine {
 	}
 
 	internal static Component Add(GameObject g, Type t) {
-		if (g.destroyed) return null;
-		if (t == typeof(Transform)) return g.transform;
 		Component c;
 		try { c = (Component)Activator.CreateInstance(t, true); } catch (Exception e) { Report(e); return null; }
 		c.go = g;
@@ -147,7 +141,7 @@ public static class Engine {
 
 	// Brings a script in line with its object's activity: Awake once when first active, then OnEnable/OnDisable.
 	internal static void Sync(MonoBehaviour b) {
-		if (b == null || making > 0 || b.go == null || b.go.dying) return;
+		if (b == null || making > 0 || b.go.dying) return;
 		bool act = b.go.activeInHierarchy;
 		if (act && !b.awoken) {
 			b.awoken = true;
@@ -177,8 +171,8 @@ public static class Engine {
 	internal static void Reparent(Transform t, Transform p) {
 		if (t.go.destroyed || ReferenceEquals(p, t.parentT)) return;
 		Detach(t);
-		if (p == null) roots.Add(t.go);
-		else { t.parentT = p; p.children.Add(t); }
+		t.parentT = p;
+		p.children.Add(t);
 		Refresh(t.go);
 	}
 
@@ -187,45 +181,22 @@ public static class Engine {
 		else roots.Remove(t.go);
 	}
 
-	internal static void Destroy(Object o) {
-		if (o == null) return;
-		if (o is GameObject) DestroyNow((GameObject)o);
-		else if (o is Transform) Print("Error: Destroying the transform component is not allowed.");
-		else if (o is Component) {
-			Component c = (Component)o;
-			MonoBehaviour b = c as MonoBehaviour;
-			if (b != null) {
-				if (b.live) { b.live = false; Call(b, "OnDisable", null, false); }
-				if (b.awoken) Call(b, "OnDestroy", null, false);
-				Forget(b);
-			}
-			if (c.go != null) c.go.comps.Remove(c);
-			c.destroyed = true;
-		}
-		else o.destroyed = true;
-	}
-
-	// Immediate: OnDisable then OnDestroy, children too, then gone from every lookup.
-	static void DestroyNow(GameObject g) {
+	// Immediate: OnDisable, children too, then gone from every lookup.
+	internal static void DestroyNow(GameObject g) {
 		if (g.dying || g.destroyed) return;
 		g.dying = true;
 		MonoBehaviour[] bs = g.comps.OfType<MonoBehaviour>().ToArray();
 		foreach (MonoBehaviour b in bs) if (b.live) { b.live = false; Call(b, "OnDisable", null, false); }
-		foreach (MonoBehaviour b in bs) if (b.awoken) Call(b, "OnDestroy", null, false);
 		foreach (Transform t in g.transform.children.ToArray()) DestroyNow(t.go);
 		Detach(g.transform);
-		foreach (Component c in g.comps) {
-			c.destroyed = true;
-			if (c is MonoBehaviour) Forget((MonoBehaviour)c);
+		foreach (Component c in g.comps) c.destroyed = true;
+		foreach (MonoBehaviour b in bs) {
+			scripts.Remove(b);
+			pending.Remove(b);
+			StopRoutines(b);
+			CancelInvokes(b, null);
 		}
 		g.destroyed = true;
-	}
-
-	static void Forget(MonoBehaviour b) {
-		scripts.Remove(b);
-		pending.Remove(b);
-		StopRoutines(b);
-		invokes.RemoveAll(i => ReferenceEquals(i.owner, b));
 	}
 
 	static IEnumerable<GameObject> Active(GameObject g) {
@@ -234,7 +205,7 @@ public static class Engine {
 		foreach (Transform t in g.transform.children.ToArray())
 			foreach (GameObject x in Active(t.go)) yield return x;
 	}
-	static IEnumerable<GameObject> AllActive() { return roots.ToArray().SelectMany(Active); }
+	internal static IEnumerable<GameObject> AllActive() { return roots.ToArray().SelectMany(Active); }
 
 	internal static Object FindOfType(Type type) {
 		foreach (GameObject g in AllActive())
@@ -242,23 +213,10 @@ public static class Engine {
 		return null;
 	}
 
-	internal static GameObject FindObject(string path) {
-		bool rootOnly = path.StartsWith("/");
-		string[] parts = path.Trim('/').Split('/');
-		foreach (GameObject g in AllActive()) {
-			if (g.name != parts[0] || (rootOnly && g.transform.parentT != null)) continue;
-			Transform t = g.transform;
-			for (int i = 1; i < parts.Length && t != null; i++)
-				t = t.children.Find(c => c.name == parts[i] && c.go.activeInHierarchy);
-			if (t != null) return t.go;
-		}
-		return null;
-	}
-
 	// ---- messages ----
 	// A message is the method of that name on the nearest class (from the script's own class up) that declares one,
 	// public or private. With an argument, a one-parameter method is preferred.
-	static MethodInfo Method(Type type, string name, bool hasArg) {
+	internal static MethodInfo Method(Type type, string name, bool hasArg) {
 		var key = (type, name, hasArg);
 		MethodInfo found;
 		if (methods.TryGetValue(key, out found)) return found;
@@ -291,8 +249,7 @@ public static class Engine {
 	// ---- coroutines and invokes ----
 	internal static Coroutine StartRoutine(MonoBehaviour b, IEnumerator e) {
 		Coroutine c = new Coroutine { owner = b, body = e };
-		if (e == null) { c.done = true; return c; }
-		if (b.go != null && !b.go.activeInHierarchy) {
+		if (!b.go.activeInHierarchy) {
 			Print("Error: Coroutine couldn't be started because the game object '" + b.name + "' is inactive!");
 			c.done = true;
 			return c;

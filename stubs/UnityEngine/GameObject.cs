@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.GameObject (Unity engine): a node of the object hierarchy holding components.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -30,33 +29,24 @@ public sealed class GameObject : Object {
 		Engine.Refresh(this);
 	}
 
-	public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-	public Component AddComponent(Type type) { return Engine.Add(this, type); }
+	public T AddComponent<T>() where T : Component { return (T)Engine.Add(this, typeof(T)); }
 
 	// A missing concrete component is added: the stand-in for what the scene data would hold.
-	public T GetComponent<T>() { return (T)(object)Get(typeof(T)); }
-	internal Component Get(Type t) {
-		foreach (Component c in comps) if (t.IsInstanceOfType(c)) return c;
-		if (destroyed || t.IsAbstract || t.ContainsGenericParameters || !typeof(Component).IsAssignableFrom(t)) return null;
-		return AddComponent(t);
+	public T GetComponent<T>() {
+		foreach (Component c in comps) if (c is T) return (T)(object)c;
+		return destroyed || typeof(T).IsAbstract ? default(T) : (T)(object)Engine.Add(this, typeof(T));
 	}
 
 	public T[] GetComponents<T>() { return comps.OfType<T>().ToArray(); }
 
-	public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
-		List<T> list = new List<T>();
-		Collect(list, includeInactive);
-		return list.ToArray();
-	}
-	void Collect<T>(List<T> list, bool includeInactive) {
-		if (!includeInactive && !activeInHierarchy) return;
-		list.AddRange(comps.OfType<T>());
-		foreach (Transform t in transform.children) t.go.Collect(list, includeInactive);
+	// Inactive ones included (the only use).
+	public T[] GetComponentsInChildren<T>(bool includeInactive) {
+		return comps.OfType<T>().Concat(transform.children.SelectMany(t => t.go.GetComponentsInChildren<T>(true))).ToArray();
 	}
 
-	public void SendMessage(string methodName, object value = null) { Engine.SendMessage(this, methodName, value); }
+	public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value); }
 
-	// Active objects only; "a/b" walks from an object named a to its child b.
-	public static GameObject Find(string name) { return Engine.FindObject(name); }
+	// Active objects only.
+	public static GameObject Find(string name) { return Engine.AllActive().FirstOrDefault(g => g.name == name); }
 }
 }

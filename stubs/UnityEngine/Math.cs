@@ -16,13 +16,11 @@ public struct Vector3 {
 	public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 	public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 	public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-	public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 }
 
 public struct Color {
 	public float r, g, b, a;
 	public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-	public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 }
 
 public struct Rect {

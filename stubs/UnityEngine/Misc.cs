@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine Debug, attributes, enums, AndroidJavaClass and GUIUtility (Unity engine).
 using System;
-using System.Linq;
 
 namespace UnityEngine {
 
@@ -12,23 +11,21 @@ public static class Debug {
 	static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 }
 
-[AttributeUsage(AttributeTargets.Field)]
 public sealed class HideInInspector : Attribute { }
 
-[AttributeUsage(AttributeTargets.Class)]
 public sealed class ExecuteInEditMode : Attribute { }
 
-public enum SystemLanguage { Chinese, English, Japanese, Korean, ChineseSimplified, ChineseTraditional, Unknown }
+public enum SystemLanguage { Chinese, English, Japanese, Korean, ChineseSimplified, ChineseTraditional }
 
-public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
-public enum KeyCode { None, Escape }
+public enum KeyCode { Escape }
 
 public class AndroidJavaClass {
 	readonly string className;
 	public AndroidJavaClass(string className) { this.className = className; }
 	public void CallStatic(string methodName, params object[] args) {
-		Engine.Print("java: " + className + "." + methodName + "(" + string.Join(", ", args.Select(a => a == null ? "null" : a.ToString())) + ")");
+		Engine.Print("java: " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
 	}
 }
 

@@ -18,9 +18,9 @@ public class Object {
 	public static implicit operator bool(Object o) { return o != null; }
 	public override bool Equals(object other) { return (other == null || other is Object) && this == (Object)other; }
 	public override int GetHashCode() { return base.GetHashCode(); }
-	public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-	public static void Destroy(Object obj) { Engine.Destroy(obj); }
+	// Only game objects are destroyed by the scripts.
+	public static void Destroy(Object obj) { if (obj is GameObject) Engine.DestroyNow((GameObject)obj); }
 	public static Object FindObjectOfType(Type type) { return Engine.FindOfType(type); }
 	public static T FindObjectOfType<T>() where T : Object { return Engine.FindOfType(typeof(T)) as T; }
 }

@@ -32,16 +32,16 @@ public static class PlayerPrefs {
 		Save();
 	}
 
-	public static int GetInt(string key, int defaultValue = 0) {
+	public static int GetInt(string key) {
 		string v = Get(key, 'i');
-		return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
+		return v == null ? 0 : int.Parse(v, CultureInfo.InvariantCulture);
 	}
-	public static float GetFloat(string key, float defaultValue = 0f) {
+	public static float GetFloat(string key) {
 		string v = Get(key, 'f');
-		return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
+		return v == null ? 0f : float.Parse(v, CultureInfo.InvariantCulture);
 	}
-	public static string GetString(string key, string defaultValue = "") {
-		return Get(key, 's') ?? defaultValue;
+	public static string GetString(string key) {
+		return Get(key, 's') ?? "";
 	}
 	public static void SetInt(string key, int value) { Put(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
 	public static void SetFloat(string key, float value) { Put(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
@@ -49,9 +49,8 @@ public static class PlayerPrefs {
 	public static bool HasKey(string key) { return Data.ContainsKey(key); }
 	public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
 
-	public static void Save() {
-		Dictionary<string, string> d = Data;
-		File.WriteAllText(loadedFrom, JsonSerializer.Serialize(d));
+	static void Save() {
+		File.WriteAllText(loadedFrom, JsonSerializer.Serialize(data));
 	}
 }
 }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Resources (Unity engine): assets from <AppContext.BaseDirectory>/Resources, addressed by
-// path without extension; images load as blank Sprites, other files as TextAssets.
+// Stand-in for UnityEngine.Resources (Unity engine): text assets from <AppContext.BaseDirectory>/Resources, addressed by
+// path without extension (the game's Resources hold only text).
 using System;
 using System.IO;
 using System.Linq;
@@ -16,7 +16,6 @@ public static class Resources {
 		string file = Directory.GetFiles(dir, Path.GetFileName(full) + ".*").OrderBy(f => f, StringComparer.Ordinal).FirstOrDefault();
 		return file == null ? null : Asset(file);
 	}
-	public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
 	public static Object[] LoadAll(string path) {
 		string dir = Path.Combine(Root, path);
@@ -28,10 +27,7 @@ public static class Resources {
 	public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 
 	static Object Asset(string file) {
-		string name = Path.GetFileNameWithoutExtension(file);
-		string ext = Path.GetExtension(file).ToLowerInvariant();
-		if (ext == ".png" || ext == ".jpg") return new Sprite(name);
-		return new TextAsset(File.ReadAllText(file)) { name = name };
+		return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) };
 	}
 }
 }

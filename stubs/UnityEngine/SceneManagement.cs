@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.SceneManagement (Unity engine): scenes are the makers registered with Engine.RegisterScene.
 namespace UnityEngine.SceneManagement {
 
-public enum LoadSceneMode { Single, Additive }
+public enum LoadSceneMode { Additive }
 
 public static class SceneManager {
 	// Runs the scene's maker at once (the mode is not used); an unknown name prints an error and makes nothing.

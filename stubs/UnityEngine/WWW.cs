@@ -13,9 +13,7 @@ namespace UnityEngine {
 public class WWW {
 	static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
 
-	public string url { get; private set; }
 	public string text { get; private set; } = "";
-	public byte[] bytes { get; private set; } = new byte[0];
 	// Null on success; the failure or "<status> <reason>" otherwise.
 	public string error { get; private set; }
 	public bool isDone { get { return true; } }
@@ -24,15 +22,11 @@ public class WWW {
 
 	public WWW(string url) : this(url, null) { }
 	public WWW(string url, WWWForm form) {
-		this.url = url;
 		try {
 			HttpRequestMessage req = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, Target(url));
 			if (form != null) req.Content = new FormUrlEncodedContent(form.fields);
 			using (HttpResponseMessage res = http.Send(req)) {
-				MemoryStream body = new MemoryStream();
-				res.Content.ReadAsStream().CopyTo(body);
-				bytes = body.ToArray();
-				text = Encoding.UTF8.GetString(bytes);
+				text = new StreamReader(res.Content.ReadAsStream(), Encoding.UTF8).ReadToEnd();
 				if (!res.IsSuccessStatusCode) error = (int)res.StatusCode + " " + res.ReasonPhrase;
 			}
 		} catch (Exception e) {
@@ -68,31 +62,18 @@ public class WWWForm {
 
 public class AssetBundle : Object {
 	readonly string[] names;
-	readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
 	internal AssetBundle(string body) {
 		names = body.Split('\n').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
 	}
 
-	public string[] GetAllAssetNames() { return (string[])names.Clone(); }
+	public string[] GetAllAssetNames() { return names; }
 
-	// By full path or by file name (with or without extension); a blank Sprite or AudioClip named like the file.
+	// By a full path from GetAllAssetNames: a blank Sprite, else a blank AudioClip, named like the file.
 	public Object LoadAsset(string name, Type type) {
-		string path = names.FirstOrDefault(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)
-			|| string.Equals(Path.GetFileName(n), name, StringComparison.OrdinalIgnoreCase)
-			|| string.Equals(Path.GetFileNameWithoutExtension(n), name, StringComparison.OrdinalIgnoreCase));
-		if (path == null) return null;
-		string key = path + "|" + type.Name;
-		Object asset;
-		if (!loaded.TryGetValue(key, out asset)) {
-			string file = Path.GetFileNameWithoutExtension(path);
-			if (type == typeof(Sprite)) asset = new Sprite(file);
-			else if (type == typeof(AudioClip)) asset = new AudioClip(file);
-			else if (type == typeof(Texture2D)) asset = new Texture2D(1, 1) { name = file };
-			if (asset == null) return null;
-			loaded[key] = asset;
-		}
-		return asset;
+		if (!names.Contains(name)) return null;
+		string file = Path.GetFileNameWithoutExtension(name);
+		return type == typeof(Sprite) ? new Sprite(file) : new AudioClip(file);
 	}
 }
 
