@@ -102,12 +102,12 @@ public static class Commands
 	{
 		string[] words = arg.Split(' ');
 		GameObject target = words.Length == 2 ? Find(words[0]) : null;
-		UISlider slider = target != null ? target.GetComponents<UISlider>().Length > 0 ? target.GetComponents<UISlider>()[0] : null : null;
-		if (slider == null) {
+		UISlider[] sliders = target != null ? target.GetComponents<UISlider>() : new UISlider[0];
+		if (sliders.Length == 0) {
 			Engine.Print("no active slider named " + arg);
 			return;
 		}
-		slider.value = float.Parse(words[1], CultureInfo.InvariantCulture);
+		sliders[0].value = float.Parse(words[1], CultureInfo.InvariantCulture);
 	}
 
 	static void Show()
