@@ -62,9 +62,10 @@ public static partial class Scenes
 		GameObject grid = Build.Node(Box(g), "grid");
 		grid.AddComponent<UIGrid>();
 		GameObject[] items = new GameObject[4];
+		string[] names = { "item2", "item4", "item6", "item7" };
 		string[] texts = { "Facebook: 1000 gold", "Twitter share: 1000 gold", "YouTube: 1000 gold", "Instagram: 1000 gold" };
 		for (int i = 0; i < 4; i++) {
-			items[i] = Build.Node(grid, "item" + (i == 0 ? 2 : i + 3));
+			items[i] = Build.Node(grid, names[i]);
 			Build.Label(items[i], "txt", texts[i]);
 			Build.Button(items[i], "give_btn", ge);
 		}
@@ -73,6 +74,7 @@ public static partial class Scenes
 		Build.Node(ge.twitterShare, "lock", false);
 		ge.freeGroup = Build.Node(Box(g), "freeGroup");
 		Build.Button(ge.freeGroup, "free1", ge);
+		Build.Button(Box(g), "provision", ge, "GoProvision");
 
 		GameObject s = p.sound = Pop("sound", "Sound", "yes");
 		SoundOption so = s.AddComponent<SoundOption>();

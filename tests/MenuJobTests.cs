@@ -153,7 +153,7 @@ public class MenuJobTests : IDisposable
 	}
 
 	[Fact]
-	public void FreeGoldPaysForTheLinkOnReturnAndForTheShare()
+	public void FreeGoldPaysForEachLinkOnReturnAndForTheShare()
 	{
 		game.Start();
 		ToMenu();
@@ -172,6 +172,15 @@ public class MenuJobTests : IDisposable
 		Assert.NotNull(Commands.Find("give_btn/lock"));
 		game.Run("click item4/give_btn");
 		Assert.Equal(gold + 2000, Gold());
+
+		// The Instagram row runs its own reward; the terms button opens the terms page.
+		game.Run("click item7/give_btn");
+		Assert.Equal("Follow our page for a reward?", game.Text("boxGroup/comment"));
+		game.Run("click two/yes", "pause", "resume", "wait 1");
+		Assert.Equal(gold + 3000, Gold());
+		Assert.True(Prefs.getPrefsBoolean(Prefs.GOLD_EVENT + 6));
+		game.Run("click provision");
+		Assert.True(Printed("open url: http://admin.terms-portal.example/provision/provision.php?lang=en"));
 	}
 
 	[Fact]
