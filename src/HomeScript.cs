@@ -469,7 +469,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 		// Charm is shown as a percentage of 200 points, so 150 points gives 75 and a slider target
 		// of 0.75. The label prints the float as it stands, so 75 shows as "75" and 151 points as
 		// "75.5".
-		float charmPersent = ((float)charmScore / (float)200.0) * 100;
+		float charmPersent = charmScore * 100f / 200f;
 		charmSlider = charmPersent / 100;
 		string persentInt = Strings.sbBuilder().AppendFormat("{0}",charmPersent).ToString();
 		label_charm_persent.text = persentInt;

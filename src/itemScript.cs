@@ -201,6 +201,11 @@ public class itemScript : MonoBehaviour {
 
 		MonoSingleton<HomeScript>.Instance.charmSetting();
 
+		// After the home tutorial the rows are checked again; an owned item worn by a touch is put on.
+		if ( Prefs.getPrefsBoolean ( Prefs.TUTORIAL_HOME ) ) {
+			MonoSingleton<HomeScript>.Instance.item_event.bindBtnData ();
+			itemOnOffCheck ( mItemType, itemIndex, !buyFlag );
+		}
 	}
 	
 	/// <summary>
@@ -273,6 +278,8 @@ public class itemScript : MonoBehaviour {
 
 		if ( mItemType != 2 ) {
 			lookEquip ( mItemType, itemIndex, true );
+		} else {
+			itemOnOffCheck ( mItemType, itemIndex, false );
 		}
 
 		Day7OfferwallAds.Instance.SendRetention( ClassSingleton<StringDatas>.Instance.MEN_ITEM_NAME[mItemType, itemIndex] );

@@ -164,12 +164,13 @@ public class StoryJobTests : IDisposable
 	[Fact]
 	public void HomeItemsAreBoughtWornOrRefused()
 	{
-		SavedGame(2, 0, 9000);
+		SavedGame(2, 0, 18000);
 		Prefs.setPrefsBoolean(Prefs.MEN_ITEM + "_0_0", true);
 		Prefs.setPrefsBoolean(Prefs.MEN_ITEM + "_0_2", true);
 		Prefs.setPrefsInt(Prefs.LOOK_CHARM_SCORE, 30);
 		Home();
 		int gold = Prefs.getPrefsGold();
+		Assert.Equal("15", game.Text("label_charm_persent"));
 
 		// Hair 2 (7000) adds its 10 charm and is worn.
 		game.Run("click item_1_1/sp_item_box/1");
@@ -180,19 +181,33 @@ public class StoryJobTests : IDisposable
 		Assert.Equal(1, Int(Prefs.MEN_ITEM_ON + "_1"));
 		Assert.Equal(40, Int(Prefs.LOOK_CHARM_SCORE));
 		Assert.Equal((gold - 7000).ToString(), game.Text("title/Label_gold"));
+		Assert.Null(Commands.Find("item_1_1/sp_item_box/1/Label_item_gold"));
 
-		// Hair 3 costs more than is left.
+		// A gift (9000) shows no price once bought; hair 3 then costs more than is left.
+		game.Run("click item_2_0/sp_item_box/0", "click two/yes", "wait 1");
+		Assert.Null(Commands.Find("item_2_0/sp_item_box/0/Label_item_gold"));
 		game.Run("click item_1_2/sp_item_box/2");
 		game.Run("click two/yes");
 		Assert.Equal("Not enough gold.", Notice());
 		Assert.False(Bool(Prefs.MEN_ITEM + "_1_2"));
-		Assert.Equal(gold - 7000, Prefs.getPrefsGold());
-		game.Run("click one/yes", "click two/close");
+		Assert.Equal(gold - 16000, Prefs.getPrefsGold());
+		game.Run("click one/yes");
+		Assert.Equal("Get free gold from the offerwall?", Notice());
+		game.Run("click two/close");
 
-		// Wearing the owned outfit 3 takes off her outfit and its 30.
+		// Wearing the owned outfit 3 takes off her outfit and its 30, redresses him and marks the rows.
 		game.Run("click item_0_2/sp_item_box/2");
 		Assert.Equal(2, Int(Prefs.MEN_ITEM_ON + "_0"));
 		Assert.Equal(10, Int(Prefs.LOOK_CHARM_SCORE));
+		Assert.Equal(ImgDatas.CHARACTER_MEN_CLOTHES[2], Commands.Find("character_men/clothes").GetComponent<UISprite>().spriteName);
+		Assert.False(Commands.Find("item_0_2/sp_item_box/2").GetComponent<UIButton>().enabled);
+
+		// Her outfit, worn again, brings its 30 back.
+		game.Run("wait 1", "click item_0_0/sp_item_box/0", "wait 1");
+		Assert.Equal(40, Int(Prefs.LOOK_CHARM_SCORE));
+		Assert.Equal(ImgDatas.CHARACTER_MEN_CLOTHES[0], Commands.Find("character_men/clothes").GetComponent<UISprite>().spriteName);
+		Assert.True(Commands.Find("item_0_2/sp_item_box/2").GetComponent<UIButton>().enabled);
+		Assert.Equal("btn_p4_3", Commands.Find("item_0_0/sp_item_box/0").GetComponent<UIButton>().normalSprite);
 	}
 
 	[Fact]
