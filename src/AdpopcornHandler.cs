@@ -81,12 +81,12 @@ public class AdpopcornHandler : MonoBehaviour {
             return;
         }
 
-        oldRewardKey = rewardkey;
-
 		if(point > 0)
 		{
 			if(Day7OfferwallAds.Instance.GivePointForUser(point))
 			{
+				// Only a granted reward is remembered, so a failed one can be delivered again.
+				oldRewardKey = rewardkey;
 				Day7OfferwallAds.Instance.SendRetention("Adpopcorn");
                 IgaworksUnityPluginAOS.Adpopcorn.didGiveRewardItem(cv, rewardkey);
 			}

@@ -257,13 +257,13 @@ public class BCSceneManager : MonoBehaviour
 			break;
 		} case ACTION.ACTION_REFRESH: {
 			if(_sceneManager.Count > 0) {
-				// The new scene name takes the place of the old top. The popped entry is passed as
-				// both arguments, so it is unloaded and then loaded again as the new scene.
+				// The new scene name takes the place of the old top: the popped scene is unloaded
+				// and the new one loaded.
 				SceneInfo pop = _sceneManager.Pop();
 				// 遷移先シーンをpush.
-				PushScene(_nextSceneName);
+				SceneInfo push = PushScene(_nextSceneName);
 				// 次のシーンのロード処理開始.
-				yield return StartCoroutine(ChangeScene(pop, pop, _nextData));
+				yield return StartCoroutine(ChangeScene(pop, push, _nextData));
 			} else {
 				Debug.LogError("_sceneManager empty.");
 				_currentAction = ACTION.ACTION_NONE;

@@ -34,7 +34,7 @@ public class CameraShake : MonoBehaviour
             shake.x = UnityEngine.Random.Range(-shakeSense, shakeSense);
             shake.y = UnityEngine.Random.Range(-shakeSense, shakeSense);
             shake.z = UnityEngine.Random.Range(-shakeSense, shakeSense);
-            this.transform.localPosition += shake;
+            this.transform.localPosition = myLocalPosition + shake;
             yield return new WaitForEndOfFrame();
         }
 

@@ -21,6 +21,7 @@ public class ClickEventReceiver : MonoBehaviour
 
     void Awake()
     {
+        RootName = transform.root.name;
     }
     
     IEnumerator Start()

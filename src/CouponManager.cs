@@ -46,7 +46,7 @@ public class CouponManager : SA.Common.Pattern.Singleton<CouponManager> {
       {
         Day7SDK.CouponID.Instance.getUserID(
           delegate {
-            CouponCheck(escapeCode);
+            CouponCheck(code);
           }
         );
       }

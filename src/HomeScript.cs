@@ -199,6 +199,7 @@ public class HomeScript : MonoSingleton<HomeScript>
         }
         // The trip flag key is per character. The trip is offered on day 22 until that character's
         // flag is saved.
+        trip_event = false;
         if (mPlayDay == 22 && !Prefs.getPrefsBoolean(Prefs.TRIP_EVENT + girlNo)) {
 			trip_event = true;
 		}

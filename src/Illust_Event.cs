@@ -22,6 +22,9 @@ public class Illust_Event : EventManager
     private void OnDisable()
     {
         ScreenshotManager.OnImageSaved -= ImageSaved;
+        // The toast coroutine stops with the object, so its flag and toast are cleared here.
+        soundPlayFlag = false;
+        voiceToast.SetActive(false);
     }
     #endregion NativeShare
 

@@ -287,10 +287,10 @@ public class Main : MonoSingleton<Main> {
 		unityAdCount = unityAdCount+1;
 		Prefs.setPrefsInt(Prefs.UNITY_AD_COUNT, unityAdCount);
 		// At 10 or more views, the next allowed time becomes midnight of the next server day:
-		// 15:30 on day D gives D+1 00:00:00. This needs serverTime to hold a parseable value from
-		// bindServerTime. The count is not reset here.
-		if(unityAdCount>=10){
-			DateTime serverData = DateTime.Parse(Main.serverTime);
+		// 15:30 on day D gives D+1 00:00:00. Without a parseable serverTime from bindServerTime
+		// nothing is stored. The count is not reset here.
+		DateTime serverData;
+		if(unityAdCount>=10 && DateTime.TryParse(Main.serverTime, out serverData)){
 			DateTime adTimeDate = serverData.AddDays(1);
 			DateTime newAddTime = DateTime.Parse(adTimeDate.ToString("yyyy-MM-dd"));
 			Prefs.setPrefsString(Prefs.UNITY_AD_TIME, newAddTime.ToString("yyyy-MM-dd HH:mm:ss"));

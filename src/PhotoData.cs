@@ -8,7 +8,7 @@ public class PhotoData
 {
 	private string mGroupNo;
 	private string mGirlNo;
-	private string mHave;
+	private string mHave = "0";
 	
 	public PhotoData ()
 	{

@@ -206,11 +206,16 @@ public class Popup_InterimCheck_Event : EventManager
         Prefs.setPrefsBoolean(itemSaveName, true);
         lookEquip(type, itemNo, true);
         btnOpenCheck();
-        itemEvent.bindBtnData();
+        // Home, and with it itemEvent, may be absent.
+        if (itemEvent != null)
+        {
+            itemEvent.bindBtnData();
+        }
         Day7OfferwallAds.Instance.SendRetention(ClassSingleton<StringDatas>.Instance.MEN_ITEM_NAME[type, itemNo]);
-        // HomeScript.Instance is null-checked above but used here without a check, and itemEvent
-        // is null if scene_home was absent in OnEnable.
-        HomeScript.Instance.setItemPurchase(type, itemNo);
+        if (HomeScript.Instance != null)
+        {
+            HomeScript.Instance.setItemPurchase(type, itemNo);
+        }
     }
 
 	/// <summary>
@@ -232,7 +237,10 @@ public class Popup_InterimCheck_Event : EventManager
 		string key = Strings.sbBuilder().AppendFormat("{0}_{1}", Prefs.MEN_ITEM_ON, type).ToString();
 		Prefs.setPrefsInt(key, itemNo);
 
-		HomeScript.Instance.charmSetting();
-		HomeScript.Instance.setItem_Wear(type, itemNo, true);
+		if (HomeScript.Instance != null)
+		{
+			HomeScript.Instance.charmSetting();
+			HomeScript.Instance.setItem_Wear(type, itemNo, true);
+		}
 	}
 }

@@ -25,7 +25,7 @@ public class Popup_Transfer_Event : EventManager {
 	}
 
 	/// <summary>
-	/// Only the current character's transfer button is swapped for continue.
+	/// Only the current character's transfer button is swapped for continue; the others show transfer.
 	/// </summary>
 	void checkOpenBtn(){
 		int playGirlNo = Prefs.getPrefsInt(Prefs.PLAY_CHARACTER_NUMBER);
@@ -33,7 +33,9 @@ public class Popup_Transfer_Event : EventManager {
 			if(playGirlNo == i){
 				transfers[i].SetActive(false);
 				continueBtns[i].SetActive(true);
-				break;
+			}else{
+				transfers[i].SetActive(true);
+				continueBtns[i].SetActive(false);
 			}
 		}
 	}

@@ -1260,6 +1260,8 @@ public class game_play_script : MonoSingleton<game_play_script> {
 			}
 			MonoSingleton<Main>.Instance.checkEndStoryAdbrix(character_number + 1, dayNo, false);
 		}
+		// Points that no branch above saved end with the scene.
+		hsertScore = 0;
 
 		// Pops back to the home scene if it is still on the stack; otherwise replaces this scene
 		// with it.

@@ -214,19 +214,20 @@ public class RulesTests : IDisposable
 		Do(BCSceneManager.ACTION.ACTION_PUSH, "b");
 		Assert.Equal("c b d a | c", Do(BCSceneManager.ACTION.ACTION_PUSH, "c"));
 		Assert.Equal("a | a", Do(BCSceneManager.ACTION.ACTION_POPFORNAME, "a"));
-		// Refresh makes the top scene again.
+		// Refresh makes the top scene again, or loads another in its place.
 		GameObject a = GameObject.Find("a");
 		Assert.Equal("a | a", Do(BCSceneManager.ACTION.ACTION_REFRESH, "a"));
 		Assert.NotSame(a, GameObject.Find("a"));
+		Assert.Equal("d | d", Do(BCSceneManager.ACTION.ACTION_REFRESH, "d"));
 
 		// While a change runs (here a one-second fade), every new request is refused.
 		m.onFadeIn = Fade;
 		Assert.True(m.Action(BCSceneManager.ACTION.ACTION_PUSH, "b", null, 1f));
 		Engine.Frame();
 		Assert.False(m.Action(BCSceneManager.ACTION.ACTION_REPLACE, "c"));
-		Assert.Equal("b a | a", State());
+		Assert.Equal("b d | d", State());
 		Engine.Run(1.1f);
-		Assert.Equal("b a | b", State());
+		Assert.Equal("b d | b", State());
 	}
 
 	[Fact]

@@ -334,6 +334,14 @@ public class StoryJobTests : IDisposable
 		Assert.Equal("You transferred.", Notice());
 		Assert.Equal(new int[] { 2, 1, 1, 3 }, new int[] { Int(Prefs.PLAY_CHARACTER_NUMBER), Int(Prefs.PLAY_DAY), Int(Prefs.PLAY_STEP), Int(Prefs.NEXT_WEEK_GIRL_NO) });
 		Assert.Equal("Day 1(Mon)", game.Text("title/Label_title"));
+
+		// She is picked again on the transfer screen; on her day 15 the popup offers to continue with her alone.
+		game.Run("click one/yes", "click btn_back", "wait 2", "click btn_trasfer", "wait 2", "click btn_transfer_3");
+		Prefs.setPrefsInt(Prefs.PLAY_DAY, 15);
+		game.Run("click btn_back", "wait 2", "click btn_recall", "wait 3", "click one/yes", "click btn_transfer");
+		Assert.NotNull(Commands.Find("girl_2/continue"));
+		Assert.Null(Commands.Find("girl_0/continue"));
+		Assert.NotNull(Commands.Find("transfer_0"));
 	}
 
 	[Fact]
@@ -357,9 +365,11 @@ public class StoryJobTests : IDisposable
 		game.Run("click btn_story_0", "wait 1", "click yes", "wait 4");
 		Assert.Equal("scene_story scene_home scene_intro_main", Stack());
 		Assert.Equal("How do I look?", game.Text("label_mes"));
+		// Points her touches would give are not kept for a later story.
+		game_play_script.hsertScore = 3;
 		game.Run("click btn_next", "click btn_next", "wait 3");
 		Assert.Equal("scene_home scene_intro_main", Stack());
-		Assert.Equal(new int[] { 2, 1 }, new int[] { Int(Prefs.PLAY_DAY), Int(Prefs.PLAY_STEP) });
+		Assert.Equal(new int[] { 2, 1, 0 }, new int[] { Int(Prefs.PLAY_DAY), Int(Prefs.PLAY_STEP), game_play_script.hsertScore });
 	}
 
 	[Fact]

@@ -45,6 +45,7 @@ public class Transform : Component {
 	}
 
 	public Transform parent { get { return parentT; } }
+	public Transform root { get { return parentT == null ? this : parentT.root; } }
 	public void SetParent(Transform p) { Engine.Reparent(this, p); }
 	public int childCount { get { return children.Count; } }
 	public Transform GetChild(int index) { return children[index]; }
