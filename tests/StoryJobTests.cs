@@ -278,6 +278,12 @@ public class StoryJobTests : IDisposable
 		Assert.NotNull(Commands.Find("heart10"));
 		game.Run("wait 2");
 		Assert.Equal("I was looking forward to this.", game.Text("label_mes"));
+		// Left with the phone's back key and started again: the heart counts once.
+		game.Run("back", "wait 3");
+		Assert.Equal("scene_home scene_intro_main", Stack());
+		Play();
+		game.Run("click btn_date_1");
+		Assert.Equal("I was looking forward to this.", game.Text("label_mes"));
 		game.Run("click btn_next", "click btn_next", "click btn_next", "click yes", "wait 2", "click illust_end", "wait 3");
 		Assert.Equal("scene_home scene_intro_main", Stack());
 		Assert.True(Bool(Prefs.DATE_CLEAR + 0));
