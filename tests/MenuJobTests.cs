@@ -1,4 +1,4 @@
-// The jobs of the menus, the shop and the SDKs, driven as a user types them (issue 8, jobs 1-7 and 23-27).
+// The jobs of the menus, the shop and the SDKs, driven as a user types them.
 using System;
 using UnityEngine;
 using IgaworksUnityAOS;

@@ -1,5 +1,5 @@
-// The jobs of the story, the home and the shops, driven as a user types them (issue 8, jobs 8-22, and the
-// back key refused in the tutorial, the loader and the chat).
+// The jobs of the story, the home and the shops, driven as a user types them, and the back key refused in
+// the tutorial, the loader and the chat.
 using System;
 using System.Linq;
 using UnityEngine;
