@@ -69,8 +69,6 @@ public class AES256Cipher : ClassSingleton<AES256Cipher>
             decrypted = memoryStream.ToArray();
         }
 
-        System.String enc = System.Text.Encoding.UTF8.GetString(decrypted);
-
-        return enc;
+        return System.Text.Encoding.UTF8.GetString(decrypted);
     }
 }

@@ -71,9 +71,7 @@ public class AdpopcornHandler : MonoBehaviour {
 
 	void mOnGetRewardInfo (string campaignkey, string campaignname, string quantity, string cv, string rewardkey) 
 	{
-		string str_quantity = quantity;
-
-		int point = int.Parse(str_quantity);
+		int point = int.Parse(quantity);
 
 
         if(rewardkey.Equals(oldRewardKey))

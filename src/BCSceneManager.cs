@@ -174,7 +174,7 @@ public class BCSceneManager : MonoBehaviour
 	{
 		SceneInfo scene = new SceneInfo();
 		scene.name = sceneName;
-		this._sceneManager.Push(scene);
+		_sceneManager.Push(scene);
 		return scene;
 	}
 
@@ -251,9 +251,9 @@ public class BCSceneManager : MonoBehaviour
 			if(_sceneManager.Count > 0) peek = _sceneManager.Pop();
 			
 			// 遷移元.
-			SceneInfo pop = PushScene(_nextSceneName);
+			SceneInfo push = PushScene(_nextSceneName);
 			// 次のシーンのロード処理開始.
-			yield return StartCoroutine(ChangeScene(peek, pop, _nextData));
+			yield return StartCoroutine(ChangeScene(peek, push, _nextData));
 			break;
 		} case ACTION.ACTION_REFRESH: {
 			if(_sceneManager.Count > 0) {

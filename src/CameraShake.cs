@@ -16,7 +16,7 @@ public class CameraShake : MonoBehaviour
     //=================================================================
     public void PlayCameraShake()
     {
-        this.transform.localPosition = myLocalPosition;
+        transform.localPosition = myLocalPosition;
         StopAllCoroutines();
         StartCoroutine(CameraShakeProcess(2f, 1f));
     }
@@ -34,10 +34,10 @@ public class CameraShake : MonoBehaviour
             shake.x = UnityEngine.Random.Range(-shakeSense, shakeSense);
             shake.y = UnityEngine.Random.Range(-shakeSense, shakeSense);
             shake.z = UnityEngine.Random.Range(-shakeSense, shakeSense);
-            this.transform.localPosition = myLocalPosition + shake;
+            transform.localPosition = myLocalPosition + shake;
             yield return new WaitForEndOfFrame();
         }
 
-        this.transform.localPosition = myLocalPosition;
+        transform.localPosition = myLocalPosition;
     }
 }

@@ -37,7 +37,7 @@ public class HomeSceneManager : EventManager{
 			BCSceneManager.Instance.SetBackKeyAction ();
 		}
 		if(gui.name.Equals("btn_gold")){
-			iGoSingleTone<Popup>.Instance.OpenPopUP ("buyGold", null, new Popup.CALLBACK (buyGoldCallback), null, false);
+			iGoSingleTone<Popup>.Instance.OpenPopUP ("buyGold", null, buyGoldCallback, null, false);
 		}
 	}
 
@@ -49,7 +49,7 @@ public class HomeSceneManager : EventManager{
 		}
 		if (Day7ADLib.Instance.isUseDay7Ad ()) {
 			string message = Localization.Get("text_201", true);
-			iGoSingleTone<Popup>.Instance.OpenPopUP ("notice", message, new Popup.CALLBACK (GoOpenOfferwall), null, true);
+			iGoSingleTone<Popup>.Instance.OpenPopUP ("notice", message, GoOpenOfferwall, null, true);
 		}
 	}
 

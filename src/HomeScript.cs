@@ -78,7 +78,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 		Day7ADLib.Instance.HideADMainIcon();
 		girlNo = Prefs.getPrefsInt(Prefs.PLAY_CHARACTER_NUMBER);
 		setBackground();
-		blackShdowOn();
+		blackShadowOn();
 		homeStart();
 	}
 	void setBackground()
@@ -129,7 +129,7 @@ public class HomeScript : MonoSingleton<HomeScript>
         Prefs.setPrefsBoolean(Prefs.REVIEW_KEY, true);
     }
 
-    void blackShdowOn()
+    void blackShadowOn()
 	{
 		black_shodow.SetActive (true);
 		// Covers the screen and fades it from 1 to 0 over 2 s. animationEnd then turns the cover
@@ -138,7 +138,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 		EventDelegate ed = ClassSingleton<TweenScript>.Instance.setEventDelegate (black_shodow, this.gameObject.GetComponent<HomeScript>(), "animationEnd");
 		EventDelegate.Add (_tween.onFinished, ed);
 	}
-	IEnumerator DealyGoEnding()
+	IEnumerator DelayGoEnding()
 	{
 		yield return new WaitForSeconds (1f);
 		BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_PUSH, "scene_load_asset");
@@ -165,7 +165,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 			Story_Date_Manager.flag = 2;
 			Load_Asset.sceneFlagNo = 1;
 
-			StartCoroutine(DealyGoEnding());
+			StartCoroutine(DelayGoEnding());
 			return;
 		}
 		titleView.viewGoldTitleUI (mPlayDay);
@@ -207,7 +207,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 		if (girlNo > 0) {
 			// On days in SATURDAY_LIST, a character other than 0 gets the interim check unless
 			// both men items are saved.
-			if (findFriday () && !checkSaveItem ()) {
+			if (isSaturday () && !checkSaveItem ()) {
 				Popup.Instance.OpenPopUP ("interimCheck",null);
 			}
 		}
@@ -227,7 +227,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 		if (!Prefs.getPrefsBoolean (Prefs.TUTORIAL_HOME)) {
 			tutorialSetting ();
 			// The first tutorial run also unlocks transfer slot 0.
-			Prefs.setPrefsBoolean (Prefs.TRANSFER_OPEN + 0.ToString(), true);
+			Prefs.setPrefsBoolean (Prefs.TRANSFER_OPEN + 0, true);
 		} else {
 			character_men.GetComponent<characterMenScript> ().characterSetting (null,false);
 			if (trip_event) {
@@ -258,10 +258,10 @@ public class HomeScript : MonoSingleton<HomeScript>
 		return state;
 	}
 
-	bool findFriday()
+	bool isSaturday()
 	{
 		for (int m = 0; m < Strings.SATURDAY_LIST.Length; m++) {
-			if(Strings.SATURDAY_LIST[m]==this.mPlayDay)
+			if(Strings.SATURDAY_LIST[m]==mPlayDay)
 			{
 				return true;
 			}	
@@ -274,8 +274,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 		if (bOK){
             reviewRewardFlag = true;
 
-            string strUrl = string.Empty;
-            strUrl = "market://details?id=com.welnebex.changeschoolglobal";
+            string strUrl = "market://details?id=com.welnebex.changeschoolglobal";
             Application.OpenURL (strUrl);
         }
 
@@ -296,7 +295,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 
 		list_tutorial = ClassSingleton<DataPaser>.Instance.loadStory ("home_tutorial");
 
-		this.btn_tutorial_next = this.object_ment_box.transform.Find ("btn_tutorial_next").GetComponent<UIButton> ();
+		btn_tutorial_next = object_ment_box.transform.Find ("btn_tutorial_next").GetComponent<UIButton> ();
 		tutorialPlay ();
 	}
 	public void tutorialPlay()
@@ -324,7 +323,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 			btn_tutorial_next.gameObject.SetActive (true);
 		}
 		
-		UILabel object_ment = this.object_ment_box.transform.Find ("Label_ment").GetComponent<UILabel>();
+		UILabel object_ment = object_ment_box.transform.Find ("Label_ment").GetComponent<UILabel>();
 		object_ment.text = tutorial_data.ment;
 	}
 	
@@ -359,11 +358,11 @@ public class HomeScript : MonoSingleton<HomeScript>
 	/// </summary>
 	public IEnumerator StartRollingTipText()
 	{
-		int num = 0;
+		int tipIndex = 0;
 		while (true) {
-			object_tip_txt.text = StringDatas.Instance.TIP_MESSAGE [num];
-			num++;
-			if(num>=3)num = 0;
+			object_tip_txt.text = StringDatas.Instance.TIP_MESSAGE [tipIndex];
+			tipIndex++;
+			if(tipIndex>=3)tipIndex = 0;
 			yield return new WaitForSeconds(5f);
 		}
 	}
@@ -396,13 +395,13 @@ public class HomeScript : MonoSingleton<HomeScript>
 	
 	public void tripAnimation()
 	{
-		ClassSingleton<TweenScript>.Instance.setTweenAlpha(this.sp_bottom_tirp_box, 0f, 0.6f,1.0f,0.0f);
+		ClassSingleton<TweenScript>.Instance.setTweenAlpha(sp_bottom_tirp_box, 0f, 0.6f,1.0f,0.0f);
 
 		sp_bottom_item_list.SetActive (true);
 		Vector3 _position = new Vector3 (0, -700, 0);
 		Vector3 _position02 = new Vector3 (0, -371.4f, 0);
-		ClassSingleton<TweenScript>.Instance.setTweenPosition(this.sp_bottom_item_list, 0, 0.8f, _position, _position02);
-		this.startAnimation ();
+		ClassSingleton<TweenScript>.Instance.setTweenPosition(sp_bottom_item_list, 0, 0.8f, _position, _position02);
+		startAnimation ();
 	}
 	
 	/// <summary>
@@ -418,20 +417,20 @@ public class HomeScript : MonoSingleton<HomeScript>
 			// In the trip layout only btn_home (index 0) and btn_trip (index 1) exist. The last
 			// two passes only make the grid active.
 			if(trip_event){
-				UIGrid _object = object_trip_btn.GetComponent<UIGrid>();
-				_object.gameObject.SetActive(true);
+				UIGrid tripGrid = object_trip_btn.GetComponent<UIGrid>();
+				tripGrid.gameObject.SetActive(true);
 				if(mRight_btn_AniIndex == 0)
 				{
-					GameObject gameObject = object_trip_btn.transform.Find ("btn_home").GetComponent<UISprite> ().gameObject;
-					gameObject.SetActive(true);
-					float _fromY = gameObject.transform.localPosition.y;
-					btnAnimation(gameObject, _fromY);
+					GameObject homeBtn = object_trip_btn.transform.Find ("btn_home").GetComponent<UISprite> ().gameObject;
+					homeBtn.SetActive(true);
+					float _fromY = homeBtn.transform.localPosition.y;
+					btnAnimation(homeBtn, _fromY);
 				}else if(mRight_btn_AniIndex == 1)
 				{
-					GameObject gameObject = object_trip_btn.transform.Find ("btn_trip").GetComponent<UISprite> ().gameObject;
-					gameObject.SetActive(true);
-					float _fromY = gameObject.transform.localPosition.y;
-					btnAnimation(gameObject, _fromY);
+					GameObject tripBtn = object_trip_btn.transform.Find ("btn_trip").GetComponent<UISprite> ().gameObject;
+					tripBtn.SetActive(true);
+					float _fromY = tripBtn.transform.localPosition.y;
+					btnAnimation(tripBtn, _fromY);
 				}
 
 			}else{
@@ -456,10 +455,10 @@ public class HomeScript : MonoSingleton<HomeScript>
 	}
 
 	// btn Animation
-	public void btnAnimation(GameObject _gameObject, float formY)
+	public void btnAnimation(GameObject _gameObject, float fromY)
 	{
-		Vector3 _position = new Vector3 (200, formY, 0);
-		Vector3 _position02 = new Vector3 (0, formY, 0);
+		Vector3 _position = new Vector3 (200, fromY, 0);
+		Vector3 _position02 = new Vector3 (0, fromY, 0);
 		ClassSingleton<TweenScript>.Instance.setTweenPosition(_gameObject, 0, 0.4f, _position, _position02);
 		ClassSingleton<TweenScript>.Instance.setTweenAlpha(_gameObject, 0f, 0.4f, 0f,1.0f);
 	}
@@ -472,8 +471,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 		// "75.5".
 		float charmPersent = charmScore * 100f / 200f;
 		charmSlider = charmPersent / 100;
-		string persentInt = Strings.sbBuilder().AppendFormat("{0}",charmPersent).ToString();
-		label_charm_persent.text = persentInt;
+		label_charm_persent.text = Strings.sbBuilder().AppendFormat("{0}",charmPersent).ToString();
 		StartCoroutine(progressBarPlus ());
 	}
 
@@ -483,21 +481,20 @@ public class HomeScript : MonoSingleton<HomeScript>
 	/// </summary>
 	IEnumerator progressBarPlus()
 	{
-		float _delay_delay = 0.5f;
-		int progress_point = 1;
-		for (int i = 0; i < progress_point*100; i++) {
-			yield return new WaitForSeconds(_delay_delay);
-			_delay_delay = 0.01f;
+		float stepDelay = 0.5f;
+		for (int i = 0; i < 100; i++) {
+			yield return new WaitForSeconds(stepDelay);
+			stepDelay = 0.01f;
 			
-			float plus = (float)((i + 1)*0.01f);
+			float plus = (i + 1)*0.01f;
 			
 			object_prograssBar.GetComponent<UISlider> ().value = plus;
 			// During the first home tutorial, the bar reaching the charm value is what moves the
 			// dialogue on. This is the step after a style_change line hid the next button.
-			if(this.charmSlider <= plus)
+			if(charmSlider <= plus)
 			{
 				if(!Prefs.getPrefsBoolean (Prefs.TUTORIAL_HOME)){
-					this.mTutorial_index++;
+					mTutorial_index++;
 					tutorialPlay();
 				}
 				break;
@@ -514,16 +511,16 @@ public class HomeScript : MonoSingleton<HomeScript>
 		array_sprite_icon = new List<UISprite> ();
 		array_sprite_lock = new List<UISprite>();
 
-		UIGrid _object = object_right_btn.transform.Find("Grid_right_btn").GetComponent<UIGrid>();
+		UIGrid rightBtnGrid = object_right_btn.transform.Find("Grid_right_btn").GetComponent<UIGrid>();
 		
 		// Buttons are looked up by position in BUTTON_NAME, so the grid must not hold more than
 		// five children.
-		for (int i = 0; i < _object.transform.childCount; i++) {
+		for (int i = 0; i < rightBtnGrid.transform.childCount; i++) {
 			string[] BUTTON_NAME = new string[]{"btn_katalk","btn_play","btn_transfer","btn_shop","btn_bikini"};
 			string TITLE_NAME = "sp_title";
 			string ICON_NAME =  "sp_icon";
 			
-			GameObject _button = _object.transform.Find(BUTTON_NAME [i]).gameObject;
+			GameObject _button = rightBtnGrid.transform.Find(BUTTON_NAME [i]).gameObject;
 			array_Object_button.Add(_button);
 			UISprite _sprite_lock = _button.transform.Find(BUTTON_NAME[i] + "_lock").GetComponent<UISprite>();
 			array_sprite_lock.Add(_sprite_lock);

@@ -65,15 +65,15 @@ public class Illust_Event : EventManager
         // Random.Next's upper bound is exclusive, so soundType is 1, 2 or 3.
         int soundType = Main.random.Next(1, 4);
 
-        string name = Strings.sbBuilder().AppendFormat("girl{0}_date_{1}_sound_{2}", girlNo, touchPoint, soundType).ToString();
+        string soundName = Strings.sbBuilder().AppendFormat("girl{0}_date_{1}_sound_{2}", girlNo, touchPoint, soundType).ToString();
 
-        MonoSingleton<Main>.Instance.playEffect(name);
+        MonoSingleton<Main>.Instance.playEffect(soundName);
 
         // Switching the toast off before updating the label makes it show again from a hidden
         // state with the new text.
         voiceToast.SetActive(false);
-        voiceToast.transform.GetChild(1).GetComponent<UILabel>().text = Localization.Get(name);
-        this.StartCoroutine(ShowSoundTextToast(name));
+        voiceToast.transform.GetChild(1).GetComponent<UILabel>().text = Localization.Get(soundName);
+        StartCoroutine(ShowSoundTextToast(soundName));
     }
 
 

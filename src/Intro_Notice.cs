@@ -9,7 +9,7 @@ public class Intro_Notice : MonoBehaviour {
 		mIntroBg.sprite2D = FindIntroBg();
 
 		// Runs only on the very first launch; volumes set later by the player are not overwritten.
-		if((Prefs.getPrefsBoolean(Prefs.FIRST_START_KEY) == false))
+		if(Prefs.getPrefsBoolean(Prefs.FIRST_START_KEY) == false)
 		{
             Prefs.setPrefsBoolean(Prefs.FIRST_START_KEY, true);
             Prefs.setPrefsFloat(Prefs.BGM_VOLUME_KEY, 1.0f);

@@ -289,11 +289,11 @@ public class Main : MonoSingleton<Main> {
 		// At 10 or more views, the next allowed time becomes midnight of the next server day:
 		// 15:30 on day D gives D+1 00:00:00. Without a parseable serverTime from bindServerTime
 		// nothing is stored. The count is not reset here.
-		DateTime serverData;
-		if(unityAdCount>=10 && DateTime.TryParse(Main.serverTime, out serverData)){
-			DateTime adTimeDate = serverData.AddDays(1);
-			DateTime newAddTime = DateTime.Parse(adTimeDate.ToString("yyyy-MM-dd"));
-			Prefs.setPrefsString(Prefs.UNITY_AD_TIME, newAddTime.ToString("yyyy-MM-dd HH:mm:ss"));
+		DateTime serverDate;
+		if(unityAdCount>=10 && DateTime.TryParse(Main.serverTime, out serverDate)){
+			DateTime adTimeDate = serverDate.AddDays(1);
+			DateTime nextAdTime = DateTime.Parse(adTimeDate.ToString("yyyy-MM-dd"));
+			Prefs.setPrefsString(Prefs.UNITY_AD_TIME, nextAdTime.ToString("yyyy-MM-dd HH:mm:ss"));
 		}
 
 		if (HomeScript.Instance != null) {
@@ -451,10 +451,10 @@ public class Main : MonoSingleton<Main> {
 	/// Endings always report. Otherwise only days 7, 14, 21 and 28 report, for example day 14 gives
 	/// clearCount 2. Other days send nothing.
 	/// </summary>
-	public void checkEndStoryAdbrix(int girlNo, int dayNo, bool endingFalg){
+	public void checkEndStoryAdbrix(int girlNo, int dayNo, bool endingFlag){
 		string firstExperience = string.Empty;
 		bool adbrixFlag = false;
-		if(endingFalg){
+		if(endingFlag){
 			adbrixFlag = true;
 			firstExperience = Strings.sbBuilder().
 				AppendFormat(Localization.Get("text_92"), girlNo).ToString();

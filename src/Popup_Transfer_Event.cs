@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Popup_Transfer_Event : EventManager {
 
-	public static int mGrilNo = 0;
+	public static int mGirlNo = 0;
 
 	public GameObject[] transfers;
 	public GameObject[] continueBtns;
@@ -45,7 +45,7 @@ public class Popup_Transfer_Event : EventManager {
 		if(gui.name.IndexOf("transfer_") >= 0){
 			// "transfer_2" gives 2. A non-numeric second part throws FormatException.
 			int girlNo = int.Parse(gui.name.Split('_')[1]);
-			mGrilNo = girlNo;
+			mGirlNo = girlNo;
 			clickFlag = true;
 			iGoSingleTone<Popup>.Instance.ClosPopUP (false);
 		}

@@ -28,8 +28,7 @@ public class ResourceManager : ClassSingleton<ResourceManager>
     {
         for (int i = 0; i < keys.Length; i++)
         {
-            string key = keys[i];
-            _cache.Remove(key);
+            _cache.Remove(keys[i]);
         }
     }
 
@@ -60,8 +59,7 @@ public class ResourceManager : ClassSingleton<ResourceManager>
     {
         for (int i = 0; i < keys.Length; i++)
         {
-            string key = keys[i];
-            _cacheAtles.Remove(key);
+            _cacheAtles.Remove(keys[i]);
         }
     }
 }

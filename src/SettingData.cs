@@ -17,11 +17,11 @@ public class SettingData : MonoBehaviour
 		string startClothes = Strings.sbBuilder().AppendFormat ("{0}_{1}_{2}", Prefs.MEN_ITEM, 0, 0).ToString ();
 		Prefs.setPrefsBoolean (startClothes, false);
 		
-		string girlAnyClothes = Strings.sbBuilder().AppendFormat ("{0}_{1}", Prefs.MEN_ITEM_ON, 0).ToString ();
-		Prefs.setPrefsInt (girlAnyClothes, -1);
+		string clothesOn = Strings.sbBuilder().AppendFormat ("{0}_{1}", Prefs.MEN_ITEM_ON, 0).ToString ();
+		Prefs.setPrefsInt (clothesOn, -1);
 		
-		string ClothesOn = Strings.sbBuilder().AppendFormat ("{0}_{1}", Prefs.MEN_ITEM_ON, 1).ToString ();
-		Prefs.setPrefsInt (ClothesOn, 0);
+		string hairOn = Strings.sbBuilder().AppendFormat ("{0}_{1}", Prefs.MEN_ITEM_ON, 1).ToString ();
+		Prefs.setPrefsInt (hairOn, 0);
 	}
 	
 	public static void start_DataSetting ()

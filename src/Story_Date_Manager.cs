@@ -24,7 +24,7 @@ public class Story_Date_Manager : MonoSingleton<Story_Date_Manager>
     {
         Day7ADLib.Instance.HideADMainIcon();
         // A story left with the phone's back key saved none of its points; none are carried in.
-        game_play_script.hsertScore = 0;
+        game_play_script.heartScore = 0;
 
         // A flag of 0 or 1 picks objects[0] or objects[1] and is then reset to 0, so the next
         // entry starts from objects[0]; a flag of 2 opens objects[1] and is kept.

@@ -8,7 +8,7 @@ public class TitleView : MonoBehaviour {
 		// Reads the same stored gold that Prefs.setPrefsGold updates, so call this after each
 		// grant.
 		int goldCount = PlayerPrefs.GetInt(Prefs.PREFS_GOLD);
-		this.goldTxt.text = goldCount.ToString();
+		goldTxt.text = goldCount.ToString();
 	}
 
 	public void viewGoldTitleUI(int dayNo){

@@ -229,11 +229,11 @@ public class dateStageScript : MonoBehaviour
             // Picking the day's listed date point earns 10, any other date earns 5.
             if (datePointFlag)
             {
-                game_play_script.hsertScore += 10;
+                game_play_script.heartScore += 10;
             }
             else
             {
-                game_play_script.hsertScore += 5;
+                game_play_script.heartScore += 5;
             }
 
             DateStart();
@@ -369,12 +369,12 @@ public class dateStageScript : MonoBehaviour
         // hearts[1] shows the 10-point gain and hearts[0] the 5-point gain.
         if (datePointFlag)
         {
-            game_play_script.hsertScore += 10;
+            game_play_script.heartScore += 10;
             heart = hearts[1];
         }
         else
         {
-            game_play_script.hsertScore += 5;
+            game_play_script.heartScore += 5;
             heart = hearts[0];
         }
 

@@ -48,7 +48,7 @@ public class game_play_script : MonoSingleton<game_play_script> {
 	private bool BG_ani = true;
 	
 	private int dayNo;
-	public static int hsertScore;
+	public static int heartScore;
 	private bool skipFlag = false;
 	private bool styleOn = false;
 	private bool specialDateFlag = false;
@@ -169,18 +169,18 @@ public class game_play_script : MonoSingleton<game_play_script> {
 		}
 		else if(walkFlag)
 		{
-			int prefs_flag = 1;
+			int walkType = 1;
 			int nextGirl = Prefs.getPrefsInt(Prefs.NEXT_WEEK_GIRL_NO);
 			if(Prefs.getPrefsBoolean(Prefs.TRANSFER_WEEK_KEY + nextGirl))
 			{
-				prefs_flag = 2;
+				walkType = 2;
 			}
 			bool bEarthquake = false;
 			// Day 35 loads the walk story with its extra earthquake flag.
 			if(dayNo==35)
 				bEarthquake = true;
 
-			ClassSingleton<DataPaser>.Instance.getWalkStory(nextGirl + 1, prefs_flag, bEarthquake);
+			ClassSingleton<DataPaser>.Instance.getWalkStory(nextGirl + 1, walkType, bEarthquake);
 		}
 		else if(Story_Date_Manager.goodBeyFlag)
 		{
@@ -188,8 +188,8 @@ public class game_play_script : MonoSingleton<game_play_script> {
 			// Records the transfer before the goodbye plays, so the save is kept even if the scene
 			// is left early.
 			Prefs.setPrefsBoolean(Prefs.TRANSFER_WEEK_KEY + character_number, true);
-			Prefs.dataReset(Popup_Transfer_Event.mGrilNo);
-			Popup_Transfer_Event.mGrilNo = 0;
+			Prefs.dataReset(Popup_Transfer_Event.mGirlNo);
+			Popup_Transfer_Event.mGirlNo = 0;
 			ClassSingleton<DataPaser>.Instance.getGoodbyeStory(character_number+1);
 		}
 		else if(Story_Date_Manager.eventFlag)
@@ -314,13 +314,13 @@ public class game_play_script : MonoSingleton<game_play_script> {
 		{
 			btn_next.enabled = false;
 			object_profile_box.SetActive(true);
-			UILabel label_name = object_profile_box.transform.Find("Label_name").GetComponent<UILabel>();
+			UILabel profileNameLabel = object_profile_box.transform.Find("Label_name").GetComponent<UILabel>();
 			UILabel label_ex = object_profile_box.transform.Find("Label_ex").GetComponent<UILabel>();
-			label_name.text = ClassSingleton<StringDatas>.Instance.CHARACTER_PROFILE[0, character_number];
+			profileNameLabel.text = ClassSingleton<StringDatas>.Instance.CHARACTER_PROFILE[0, character_number];
 			label_ex.text = ClassSingleton<StringDatas>.Instance.CHARACTER_PROFILE[1, character_number];
 			// Next is turned off while the profile box is open; only btn_x closes it, and
 			// animationEnd then advances the story.
-			TweenScale _TweenScale = ClassSingleton<TweenScript>.Instance.setTweenScaleUp(object_profile_box, 0f, 0.3f);
+			ClassSingleton<TweenScript>.Instance.setTweenScaleUp(object_profile_box, 0f, 0.3f);
 		}
 		
 		characterSetting();
@@ -346,7 +346,7 @@ public class game_play_script : MonoSingleton<game_play_script> {
 			EventDelegate onTween_finished = ClassSingleton<TweenScript>.Instance.setEventDelegate(object_illust, this.gameObject.GetComponent<game_play_script>(), "animationEnd2");
 			EventDelegate.Add(_TweenAlpha.onFinished, onTween_finished);
 			object_illust.SetActive(true);
-			string name_ = ("illust_ending_" + (character_number + 1)).ToString();
+			string name_ = "illust_ending_" + (character_number + 1);
 			object_illust.GetComponent<UI2DSprite>().sprite2D = MonoSingleton<Main>.Instance.getPhotoSprite(name_);
 		}
 		else
@@ -355,7 +355,7 @@ public class game_play_script : MonoSingleton<game_play_script> {
 			EventDelegate onTween_finished = ClassSingleton<TweenScript>.Instance.setEventDelegate(object_illust, this.gameObject.GetComponent<game_play_script>(), "animationEnd");
 			EventDelegate.Add(_TweenAlpha.onFinished, onTween_finished);
 			object_illust.SetActive(true);
-			string name_ = ("illust_date_" + (character_number + 1)).ToString();
+			string name_ = "illust_date_" + (character_number + 1);
 			object_illust.GetComponent<UI2DSprite>().sprite2D = MonoSingleton<Main>.Instance.getPhotoSprite(name_);
 		}
 		
@@ -421,12 +421,12 @@ public class game_play_script : MonoSingleton<game_play_script> {
 					{
 						if(skinship_table[i].btnNo == 1)
 						{
-							obj.transform.Find("touch1").transform.localPosition = new Vector3((float)skinship_table[i].x, (float)skinship_table[i].y, 0f);
+							obj.transform.Find("touch1").transform.localPosition = new Vector3(skinship_table[i].x, skinship_table[i].y, 0f);
 							touch1 = obj.transform.Find("touch1").gameObject;
 						}
 						else if(skinship_table[i].btnNo == 2)
 						{
-							obj.transform.Find("touch2").transform.localPosition = new Vector3((float)skinship_table[i].x, (float)skinship_table[i].y, 0f);
+							obj.transform.Find("touch2").transform.localPosition = new Vector3(skinship_table[i].x, skinship_table[i].y, 0f);
 							touch2 = obj.transform.Find("touch2").gameObject;
 						}
 					}
@@ -464,41 +464,41 @@ public class game_play_script : MonoSingleton<game_play_script> {
 		ClassSingleton<TweenScript>.Instance.setTweenAlpha(talkBoxSmall, 0, 0.8f, 0.6f, 1f);
 		touch1.SetActive(false);
 		touch2.SetActive(false);
-		string skingshipSoundName = string.Empty;
+		string skinshipSoundName = string.Empty;
 		if("touch1".Equals(button.name))
 		{
 			skinshipChoice_number = 0;
-			hsertScore = hsertScore + 1;
+			heartScore = heartScore + 1;
 			skinshipHeart("bg_p4_2_2_1");
 			// Voice clip key, for example girl 2 on day 7 gives "girl2_school7_sound_1_1".
-			skingshipSoundName = Strings.sbBuilder().AppendFormat("girl{0}_school{1}_sound_1_1", (character_number + 1), dayNo).ToString();
+			skinshipSoundName = Strings.sbBuilder().AppendFormat("girl{0}_school{1}_sound_1_1", (character_number + 1), dayNo).ToString();
 			
 		}
 		else if("touch2".Equals(button.name))
 		{
 			// touch2 depends on the running charm score: below 9 it adds no points and plays the
 			// _2_1 voice, at 9 or more it adds 2 points and plays _2_2.
-			int chArmScore = Prefs.getPrefsInt(Prefs.INIT_CHARM_SCORE);
-			if(chArmScore < 9)
+			int initCharmScore = Prefs.getPrefsInt(Prefs.INIT_CHARM_SCORE);
+			if(initCharmScore < 9)
 			{
 				skinshipChoice_number = 1;
-				skingshipSoundName = Strings.sbBuilder().AppendFormat("girl{0}_school{1}_sound_2_1", (character_number + 1), dayNo).ToString();
+				skinshipSoundName = Strings.sbBuilder().AppendFormat("girl{0}_school{1}_sound_2_1", (character_number + 1), dayNo).ToString();
 			}
 			else
 			{
 				skinshipChoice_number = 2;
-				hsertScore = hsertScore + 2;
+				heartScore = heartScore + 2;
 				skinshipHeart("bg_p4_2_2_2");
-				skingshipSoundName = Strings.sbBuilder().AppendFormat("girl{0}_school{1}_sound_2_2", (character_number + 1), dayNo).ToString();
+				skinshipSoundName = Strings.sbBuilder().AppendFormat("girl{0}_school{1}_sound_2_2", (character_number + 1), dayNo).ToString();
 			}
 		}
 		
-		MonoSingleton<Main>.Instance.playEffect(skingshipSoundName, false , 0f, 0f);
+		MonoSingleton<Main>.Instance.playEffect(skinshipSoundName, false , 0f, 0f);
 		
 		skinshipBtnFlag = true;
 		// Blocks skinshipClicked_button for the length of the voice clip, taken from the first
 		// sub-item of the audio item.
-		StartCoroutine(delaySkinshipNext(AudioController.GetAudioItem(skingshipSoundName).subItems[0].Clip.length));
+		StartCoroutine(delaySkinshipNext(AudioController.GetAudioItem(skinshipSoundName).subItems[0].Clip.length));
 
 		// Advances right away, so the reply text shows while the voice is still playing.
 		playNext();
@@ -524,17 +524,15 @@ public class game_play_script : MonoSingleton<game_play_script> {
 	{
 		if(string.Empty.Equals(story_data.voice_start) == false)
 		{
-			double startTime;
 			// voice_start and voice_end are TimeSpan strings changed to seconds. For example
 			// "00:00:12.500" gives 12.5. voice_end must parse whenever voice_start is set.
-			TimeSpan voice_startTimeSpanSplit = System.TimeSpan.Parse(story_data.voice_start);
-			startTime = voice_startTimeSpanSplit.TotalMilliseconds * 0.001;
+			double startTime = System.TimeSpan.Parse(story_data.voice_start).TotalMilliseconds * 0.001;
 			double endTime = System.TimeSpan.Parse(story_data.voice_end).TotalMilliseconds * 0.001;
 			
 			// Every voice line is a slice of one clip per girl, for example girl 3 uses
 			// "girl3_date".
-			string girl_play = Strings.sbBuilder().AppendFormat("girl{0}_date", character_number + 1).ToString();
-			MonoSingleton<Main>.Instance.playEffect(girl_play, true, (float)startTime, (float)endTime);
+			string voiceClipName = Strings.sbBuilder().AppendFormat("girl{0}_date", character_number + 1).ToString();
+			MonoSingleton<Main>.Instance.playEffect(voiceClipName, true, (float)startTime, (float)endTime);
 		}
 		
 		if(story_data.sound_effect.Length != 0)
@@ -841,7 +839,7 @@ public class game_play_script : MonoSingleton<game_play_script> {
 		// set, and other buttons are ignored.
 		btnClick_off = true;
 		object_choice_box.SetActive(true);
-		TweenScale _TweenScale = ClassSingleton<TweenScript>.Instance.setTweenScaleUp(object_choice_box, 0f, 0.3f);
+		ClassSingleton<TweenScript>.Instance.setTweenScaleUp(object_choice_box, 0f, 0.3f);
 		UILabel label_choice_1 = btn_choice_1.transform.Find("Label_choice_1").GetComponent<UILabel>();
 		UILabel label_choice_2 = btn_choice_2.transform.Find("Label_choice_2").GetComponent<UILabel>();
 		label_choice_1.text = story_data.choice_ment_1;
@@ -875,10 +873,9 @@ public class game_play_script : MonoSingleton<game_play_script> {
 			}
 			if( index > 0)
 			{
-				int cnt = index;
 				// Rewinds the cursor to the first row; the loop below then stops on the first row
 				// that carries answer choices, or runs past the end when none do.
-				index = index - cnt;
+				index = 0;
 			}
 
 			for(int i=0; i < list_story.Count; i++)
@@ -906,7 +903,7 @@ public class game_play_script : MonoSingleton<game_play_script> {
 		{
 			if(Story_Date_Manager.prologue) return;
 			// Leaving throws away the points earned in this scene.
-			hsertScore = 0;
+			heartScore = 0;
             Story_Date_Manager.specialDateGirlNo = 0;
 
 			BCSceneManager.Instance.SetBackKeyAction();
@@ -1015,17 +1012,17 @@ public class game_play_script : MonoSingleton<game_play_script> {
 			choice_number = 1;
 			// The score is replaced, not added to, so points from touches earlier in the scene are
 			// dropped.
-			hsertScore = story_data.choice_score_1;
+			heartScore = story_data.choice_score_1;
 			choice_ment = story_data.choice_ment_1;
 			break;
 		case "btn_choice_2":
 			choice_number = 2;
-			hsertScore = story_data.choice_score_2;
+			heartScore = story_data.choice_score_2;
 			choice_ment = story_data.choice_ment_2;
 			break;
 		}
 		
-		if(hsertScore > 0)
+		if(heartScore > 0)
 		{
 			heart.SetActive(true);
 			Vector3 curPos = heart.transform.localPosition;
@@ -1141,10 +1138,10 @@ public class game_play_script : MonoSingleton<game_play_script> {
 				Prefs.setPrefsInt(Prefs.PLAY_DAY, dayNo + 1);
 				Prefs.setPrefsBoolean(Prefs.DATE_CLEAR + MonoSingleton<Story_Date_Manager>.Instance.mClick_number, true);
 				int charmScore = Prefs.getPrefsInt(Prefs.CHARM_SCORE);
-				Prefs.setPrefsInt(Prefs.CHARM_SCORE, charmScore + hsertScore);
-				int charmScore2 = Prefs.getPrefsInt(Prefs.INIT_CHARM_SCORE);
-				Prefs.setPrefsInt(Prefs.INIT_CHARM_SCORE, charmScore2 + hsertScore);
-				hsertScore = 0;
+				Prefs.setPrefsInt(Prefs.CHARM_SCORE, charmScore + heartScore);
+				int initCharmScore = Prefs.getPrefsInt(Prefs.INIT_CHARM_SCORE);
+				Prefs.setPrefsInt(Prefs.INIT_CHARM_SCORE, initCharmScore + heartScore);
+				heartScore = 0;
 				// Drops the saved step so this date starts again from the beginning next time.
 				PlayerPrefs.DeleteKey(Prefs.DATE_STEP + MonoSingleton<Story_Date_Manager>.Instance.mClick_number);
 			}
@@ -1157,16 +1154,16 @@ public class game_play_script : MonoSingleton<game_play_script> {
 			{
 				Prefs.setPrefsInt(Prefs.PLAY_DAY, dayNo + 1);
 				Prefs.setPrefsInt(Prefs.PLAY_STEP, 1);
-				int nextGrilNo = Prefs.getPrefsInt(Prefs.NEXT_WEEK_GIRL_NO);
+				int nextGirlNo = Prefs.getPrefsInt(Prefs.NEXT_WEEK_GIRL_NO);
 				int girlNo = 0;
 				// The next-week girl cycles 0 to 4 and then wraps back to 0.
-				if(nextGrilNo == 4)
+				if(nextGirlNo == 4)
 				{
 					girlNo = 0;
 				}
 				else
 				{
-					girlNo = nextGrilNo + 1;
+					girlNo = nextGirlNo + 1;
 				}
 				Prefs.setPrefsInt(Prefs.NEXT_WEEK_GIRL_NO, girlNo);
 				// The charm score for the week is reset when the walk day ends, so touch2
@@ -1219,18 +1216,18 @@ public class game_play_script : MonoSingleton<game_play_script> {
 				}
 				else
 				{
-					bool background_Changed_Flag = false;
+					bool kakaoTalkDay = false;
 					for(int i=0; i < Strings.KAKAO_TALK_DAY.Length; i++)
 					{
 						if(Strings.KAKAO_TALK_DAY[i] == dayNo)
 						{
-							background_Changed_Flag = true;
+							kakaoTalkDay = true;
 							break;
 						}
 					}
 					// On these days the same day goes on to step 2; on other days the day moves
 					// forward.
-					if(background_Changed_Flag)
+					if(kakaoTalkDay)
 					{
 						Prefs.setPrefsInt(Prefs.PLAY_STEP, 2);
 					}
@@ -1239,13 +1236,13 @@ public class game_play_script : MonoSingleton<game_play_script> {
 						Prefs.setPrefsInt(Prefs.PLAY_DAY, dayNo + 1);
 					}
 					int charmScore = Prefs.getPrefsInt(Prefs.CHARM_SCORE);
-					Prefs.setPrefsInt(Prefs.CHARM_SCORE, charmScore + hsertScore);
-					int charmScore2 = Prefs.getPrefsInt(Prefs.INIT_CHARM_SCORE);
-					Prefs.setPrefsInt(Prefs.INIT_CHARM_SCORE, charmScore2 + hsertScore);
+					Prefs.setPrefsInt(Prefs.CHARM_SCORE, charmScore + heartScore);
+					int initCharmScore = Prefs.getPrefsInt(Prefs.INIT_CHARM_SCORE);
+					Prefs.setPrefsInt(Prefs.INIT_CHARM_SCORE, initCharmScore + heartScore);
 					// Marks the day as played once, which lets Start show the skip button next
 					// time.
 					Prefs.setPrefsBoolean(Prefs.ONEC_PLAY + character_number, true);
-					hsertScore = 0;
+					heartScore = 0;
 				}
 			}
 
@@ -1261,7 +1258,7 @@ public class game_play_script : MonoSingleton<game_play_script> {
 			MonoSingleton<Main>.Instance.checkEndStoryAdbrix(character_number + 1, dayNo, false);
 		}
 		// Points that no branch above saved end with the scene.
-		hsertScore = 0;
+		heartScore = 0;
 
 		// Pops back to the home scene if it is still on the stack; otherwise replaces this scene
 		// with it.

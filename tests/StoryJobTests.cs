@@ -372,10 +372,10 @@ public class StoryJobTests : IDisposable
 		Assert.Equal("scene_story scene_home scene_intro_main", Stack());
 		Assert.Equal("How do I look?", game.Text("label_mes"));
 		// Points her touches would give are not kept for a later story.
-		game_play_script.hsertScore = 3;
+		game_play_script.heartScore = 3;
 		game.Run("click btn_next", "click btn_next", "wait 3");
 		Assert.Equal("scene_home scene_intro_main", Stack());
-		Assert.Equal(new int[] { 2, 1, 0 }, new int[] { Int(Prefs.PLAY_DAY), Int(Prefs.PLAY_STEP), game_play_script.hsertScore });
+		Assert.Equal(new int[] { 2, 1, 0 }, new int[] { Int(Prefs.PLAY_DAY), Int(Prefs.PLAY_STEP), game_play_script.heartScore });
 	}
 
 	[Fact]
