@@ -83,8 +83,7 @@ public class CouponID : Day7SDK.Singleton<CouponID>
             if (string.IsNullOrEmpty(www.error))
             {
                 // JSON객체를 생성합니다
-                string mData = www.text;
-                JSONObject recvData = new JSONObject(mData);
+                JSONObject recvData = new JSONObject(www.text);
                 UserID = recvData["userId"].str;
                 getUserIDSuccess = true;
                 if (SuccessCallback != null) SuccessCallback();

@@ -214,11 +214,7 @@ public class DataPaser : ClassSingleton<DataPaser>
 		}
 		
 		
-		List<TalkData> tkd = XmlParser.Read<TalkData> (path, false, false, false);
-		
-		
-		
-		return tkd;
+		return XmlParser.Read<TalkData> (path, false, false, false);
 	}
 
 	/// <summary>
@@ -229,7 +225,7 @@ public class DataPaser : ClassSingleton<DataPaser>
 		string path = Application.persistentDataPath + "/" + "PhotoData" + ".xml";
 		
 		if (System.IO.File.Exists (path) == false) {
-			List<PhotoData> gd = new List<PhotoData> ();
+			List<PhotoData> photoList = new List<PhotoData> ();
 
 			for (int j = 1; j <= 4; ++j) {
 				for (int i = 1; i <= 5; ++i) {
@@ -237,38 +233,38 @@ public class DataPaser : ClassSingleton<DataPaser>
 					p.groupNo = j;
 					p.girlNo = i;
 					p.have = 0;
-					gd.Add (p);
+					photoList.Add (p);
 				}
 			}
 			
-			XmlParser.Write<PhotoData> (gd, path, true, true, true, false);
+			XmlParser.Write<PhotoData> (photoList, path, true, true, true, false);
 
 		} else {
 			// Files made before group 4 existed are detected by the absence of any groupNo 4
 			// entry.
-			bool flag = false;
-			List<PhotoData> gd = XmlParser.Read<PhotoData> (path, true, false, false);
-			for (int i = 0; i < gd.Count; ++i) {
-				if (gd[i].groupNo == 4) {
-					flag = true;
+			bool hasGroup4 = false;
+			List<PhotoData> photoList = XmlParser.Read<PhotoData> (path, true, false, false);
+			for (int i = 0; i < photoList.Count; ++i) {
+				if (photoList[i].groupNo == 4) {
+					hasGroup4 = true;
 					break;
 				}
 			}
 
-			if (flag == false) {
-				List<PhotoData> gd2 = new List<PhotoData> ();
+			if (hasGroup4 == false) {
+				List<PhotoData> group4Photos = new List<PhotoData> ();
 				for (int i = 1; i <= 5; ++i) {
 					PhotoData p = new PhotoData ();
 					p.groupNo = 4;
 					p.girlNo = i;
 					p.have = 0;
-					gd2.Add (p);
+					group4Photos.Add (p);
 				}
 
 				// Only the five new group-4 entries are passed, with the first flag false, unlike
 				// the full write above. The result depends on what XmlParser.Write does with that
 				// flag.
-				XmlParser.Write<PhotoData> (gd2, path, false, true, true, false);
+				XmlParser.Write<PhotoData> (group4Photos, path, false, true, true, false);
 			}
 		}
 	}
@@ -276,10 +272,10 @@ public class DataPaser : ClassSingleton<DataPaser>
 	public void getPhotoData ()
 	{
 		string path = Application.persistentDataPath + "/" + "PhotoData" + ".xml";
-		List<PhotoData> gd = XmlParser.Read<PhotoData> (path, true, false, false);
+		List<PhotoData> photoList = XmlParser.Read<PhotoData> (path, true, false, false);
 		
 		
-		ClassSingleton<DataInfo>.Instance.setPhotoDataList (gd);
+		ClassSingleton<DataInfo>.Instance.setPhotoDataList (photoList);
 	}
 	
 	public void setPhotoData (PhotoData pd)

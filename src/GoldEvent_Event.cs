@@ -125,11 +125,11 @@ public class GoldEvent_Event : EventManager
         {
             // The clicked button is identified by its parent object's name, so renaming item
             // objects in the scene changes which branch runs.
-            string atName = gui.transform.parent.name;
-            if ("item1".Equals(atName) == true)
+            string itemName = gui.transform.parent.name;
+            if ("item1".Equals(itemName) == true)
             {
             }
-            else if ("item2".Equals(atName) == true)
+            else if ("item2".Equals(itemName) == true)
             {
                 if (checkEventKey(1) == false)
                 {
@@ -143,11 +143,11 @@ public class GoldEvent_Event : EventManager
                     Prefs.setPrefsBoolean(Prefs.GOLD_EVENT + 1, true);
                 }
             }
-            else if ("item3".Equals(atName) == true)
+            else if ("item3".Equals(itemName) == true)
             {
 
             }
-            else if ("item4".Equals(atName) == true)
+            else if ("item4".Equals(itemName) == true)
             {
                 // Static flag, shared by all instances and kept until the process ends, so the
                 // share text is sent at most once per run.
@@ -156,11 +156,11 @@ public class GoldEvent_Event : EventManager
                 twitterShareFlag = true;
                 Main.Instance.TwitterTextSend(Localization.Get("text_94"));
             }
-            else if ("item5".Equals(atName) == true)
+            else if ("item5".Equals(itemName) == true)
             {
 
             }
-            else if ("item6".Equals(atName) == true)
+            else if ("item6".Equals(itemName) == true)
             {
                 if (checkEventKey(5) == false)
                 {
@@ -174,7 +174,7 @@ public class GoldEvent_Event : EventManager
                     Prefs.setPrefsBoolean(Prefs.GOLD_EVENT + 5, true);
                 }
             }
-            else if ("item7".Equals(atName) == true)
+            else if ("item7".Equals(itemName) == true)
             {
                 if (checkEventKey(6) == false)
                 {

@@ -94,9 +94,9 @@ public class Load_Asset : MonoBehaviour
 		assetVersionCheck(url, version, false);
 	}
 
-	void assetVersionCheck(string url, int version, bool flag)
+	void assetVersionCheck(string url, int version, bool isCached)
 	{
-		changeBg(flag);
+		changeBg(isCached);
 
 		AssetBundleManager.initManager(progressBar);
 		StartCoroutine(DownloadAB(url, version));
@@ -125,11 +125,11 @@ public class Load_Asset : MonoBehaviour
 		}
 	}
 
-	Sprite FindBg(int stepNo)
+	Sprite FindBg(int bgNo)
 	{
 		for(int i=0; i<bagkgrounds.Length; i++)
 		{
-			string bgName = string.Format("resource_download{0}_{1}",stepNo.ToString(),Localization.language);
+			string bgName = string.Format("resource_download{0}_{1}",bgNo.ToString(),Localization.language);
 
 			if(bgName.Equals(bagkgrounds[i].name))
 			{
@@ -192,9 +192,9 @@ public class Load_Asset : MonoBehaviour
 		StartCoroutine(LodingBar());
 	}
 
-	void changeBg(bool flag)
+	void changeBg(bool isCached)
 	{
-		if(flag)
+		if(isCached)
 		{
 			imgBg.SetActive(false);
 			blackBg.SetActive(true);

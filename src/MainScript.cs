@@ -87,9 +87,7 @@ public class MainScript : EventManager {
 	/// popup.
 	/// </summary>
 	private void CouponReward( CouponServerData.Reward reward ) {
-		int position = reward.compIdx;
-		
-		switch ( position ) { 
+		switch ( reward.compIdx ) { 
 		case 0:
 			// setPrefsGold takes a signed amount and adds it, since purchases elsewhere pass a
 			// negative price.
@@ -304,8 +302,8 @@ public class MainScript : EventManager {
 
 	void reStart ( bool bOK, object caller ) {
 		if ( bOK ) {
-			int plyaCharcterNumber = Prefs.getPrefsInt ( Prefs.PLAY_CHARACTER_NUMBER );
-			Prefs.dataReset ( plyaCharcterNumber );
+			int playCharacterNumber = Prefs.getPrefsInt ( Prefs.PLAY_CHARACTER_NUMBER );
+			Prefs.dataReset ( playCharacterNumber );
 			
 			HomeSceneManager.sceneType = 0;
 			BCSceneManager.Instance.Action ( BCSceneManager.ACTION.ACTION_PUSH, "scene_home");

@@ -91,7 +91,7 @@ public class Popup : EventManagerSingleTone<Popup> {
 		{
 			if(text != null)
 			{
-				checkGameobject.transform.Find("boxGroup").transform.Find("comment").GetComponent<UILabel>().text = text;
+				checkGameobject.transform.Find("boxGroup").Find("comment").GetComponent<UILabel>().text = text;
 			}
 			
 			if (twoBtn) 

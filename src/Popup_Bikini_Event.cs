@@ -26,9 +26,9 @@ public class Popup_Bikini_Event : EventManager {
 			{
 				items[i].transform.Find("btn_story_"+i).Find("lock").gameObject.SetActive(false);
 				items[i].transform.Find("btn").Find("buy_"+i).gameObject.SetActive(false);
-				string key2 = Strings.sbBuilder().AppendFormat("{0}_{1}",Prefs.GIRL_BIKINI_ON,i).ToString();
+				string equippedKey = Strings.sbBuilder().AppendFormat("{0}_{1}",Prefs.GIRL_BIKINI_ON,i).ToString();
 				
-				if(Prefs.getPrefsBoolean(key2))
+				if(Prefs.getPrefsBoolean(equippedKey))
 				{
 					items[i].transform.Find("btn").Find("equip_"+i).gameObject.SetActive(false);
 					items[i].transform.Find("btn").Find("release_"+i).gameObject.SetActive(true);
@@ -114,29 +114,29 @@ public class Popup_Bikini_Event : EventManager {
 
 			ClassSingleton<DataPaser>.Instance.setPhotoData(data);
 
-			string ga = string.Empty;
+			string retentionName = string.Empty;
 			
 			// Only heroines 0 to 4 have a label here. Any other index sends an empty string.
 			switch(girlNo)
 			{
 			case 0:			
-				ga = Localization.Get("text_79");
+				retentionName = Localization.Get("text_79");
 				break;
 			case 1:
-				ga = Localization.Get("text_80");
+				retentionName = Localization.Get("text_80");
 				break;
 			case 2:
-				ga = Localization.Get("text_81");
+				retentionName = Localization.Get("text_81");
 				break;
 			case 3:
-				ga = Localization.Get("text_82");
+				retentionName = Localization.Get("text_82");
 				break;
 			case 4:			
-				ga = Localization.Get("text_83");
+				retentionName = Localization.Get("text_83");
 				break;
 			}
 
-			Day7OfferwallAds.Instance.SendRetention(ga);
+			Day7OfferwallAds.Instance.SendRetention(retentionName);
 
 			if(MonoSingleton<HomeScript>.Instance != null)
 			{
@@ -155,10 +155,10 @@ public class Popup_Bikini_Event : EventManager {
 		}
 	}
 
-	void bikiniEquipAndRelease(int girlNo, bool flag)
+	void bikiniEquipAndRelease(int girlNo, bool equip)
 	{
 		string key = Strings.sbBuilder().AppendFormat("{0}_{1}",Prefs.GIRL_BIKINI_ON,girlNo).ToString();
-		Prefs.setPrefsBoolean(key,flag);
+		Prefs.setPrefsBoolean(key,equip);
 		checkOpenBtn();
 
 		// Only the gameplay scene shows the outfit on the character, so it is redrawn only when

@@ -211,15 +211,15 @@ public class Prefs : MonoBehaviour
 			setPrefsBoolean(Prefs.TRANSFER_OPEN + i, true);
 		}
 		
-		int no = 0;
+		int nextGirlNo = 0;
 		// The next girl cycles 0→1→2→3→4→0.
 		if( girlNo == 4 ){
-			no = 0;
+			nextGirlNo = 0;
 		}else{
-			no = girlNo + 1;
+			nextGirlNo = girlNo + 1;
 		}
 
-		setPrefsInt (NEXT_WEEK_GIRL_NO, no);
+		setPrefsInt (NEXT_WEEK_GIRL_NO, nextGirlNo);
 		
 		setPrefsInt (Prefs.PLAY_CHARACTER_NUMBER, girlNo);
 			

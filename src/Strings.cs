@@ -104,7 +104,6 @@ public class Strings : MonoBehaviour
 	/// </summary>
 	public static StringBuilder sbBuilder ()
 	{
-		StringBuilder s = new StringBuilder ();
-		return s;
+		return new StringBuilder ();
 	}
 }

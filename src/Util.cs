@@ -80,7 +80,7 @@ public class Util : MonoBehaviour
         {
             CurScreen_width = w;
             CurScreen_height = h;
-            SCREENRATE = new Vector2((float)w / MAX_SCREENSIZE.x, (float)h / MAX_SCREENSIZE.y);
+            SCREENRATE = new Vector2(w / MAX_SCREENSIZE.x, h / MAX_SCREENSIZE.y);
         }
 
         if (SCREENRATE.x != 1.0f || SCREENRATE.y != 1.0f)
@@ -92,11 +92,11 @@ public class Util : MonoBehaviour
         Time.timeScale = 1f;
         Time.timeScale = ScaleFactor;
 
-        var i = Time.realtimeSinceStartup;
+        float startTime = Time.realtimeSinceStartup;
 
         while (true)
         {
-            if (Time.realtimeSinceStartup >= i + ResumeTime)
+            if (Time.realtimeSinceStartup >= startTime + ResumeTime)
             {
                 Time.timeScale = 1f;
                 break;

@@ -75,12 +75,12 @@ public class dateStageScript : MonoBehaviour
 
         string day = string.Empty;
 
-        List<DayData> dayLIst = ClassSingleton<DataInfo>.Instance.getDayDataList();
-        for (int i = 0; i < dayLIst.Count; i++)
+        List<DayData> dayList = ClassSingleton<DataInfo>.Instance.getDayDataList();
+        for (int i = 0; i < dayList.Count; i++)
         {
-            if (dayLIst[i].day_no == dayNo)
+            if (dayList[i].day_no == dayNo)
             {
-                day = dayLIst[i].day;
+                day = dayList[i].day;
                 break;
             }
         }

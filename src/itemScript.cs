@@ -49,16 +49,13 @@ public class itemScript : MonoBehaviour {
 		
 		uiSp_item_icon.spriteName = ImgDatas.MEN_ITEM_LIST[itemType][itemIndex];
 		
-		string item = Strings.sbBuilder().AppendFormat ( "{0}{1}", "" , Strings.MEN_ITME_GOLD[itemType][itemIndex] ).ToString ();
-
-		uiLabel_Item_gold.text = item;
+		uiLabel_Item_gold.text = Strings.sbBuilder().AppendFormat ( "{0}{1}", "" , Strings.MEN_ITME_GOLD[itemType][itemIndex] ).ToString ();
 		
 		// Item type 1 gets its text in itemDataSetting, so only types 0 and 2 are set here.
 		if ( itemType == 2 ) {
 			uiLabel_Item_ex.text = Localization.Get ( "text_155", true);
 		} else if ( mItemType == 0 ) {
-			string uiLabel_ex = Strings.sbBuilder().AppendFormat ( "{0} {1}{2}", Localization.Get ( "text_156", true), Strings.HARI_CHARM_POINT [ itemIndex ],"%" + " UP" ).ToString ();
-			uiLabel_Item_ex.text = uiLabel_ex;
+			uiLabel_Item_ex.text = Strings.sbBuilder().AppendFormat ( "{0} {1}{2}", Localization.Get ( "text_156", true), Strings.HARI_CHARM_POINT [ itemIndex ],"%" + " UP" ).ToString ();
 		}
 	}
 
@@ -92,13 +89,13 @@ public class itemScript : MonoBehaviour {
 
 		// Passes the button itself as the GameObject argument of clecked_item, so the handler can
 		// read the index from its name.
-		EventDelegate clicked_onn = new EventDelegate ( base.gameObject.GetComponent < itemScript >(), "clecked_item");
-		EventDelegate.Parameter p2 = new EventDelegate.Parameter ();
-		p2.obj = btn_item.gameObject;
-		p2.expectedType = typeof(GameObject);
+		EventDelegate clickDelegate = new EventDelegate ( gameObject.GetComponent < itemScript >(), "clecked_item");
+		EventDelegate.Parameter buttonParam = new EventDelegate.Parameter ();
+		buttonParam.obj = btn_item.gameObject;
+		buttonParam.expectedType = typeof(GameObject);
 		
-		clicked_onn.parameters[0] = p2;
-		EventDelegate.Add (btn_item.onClick, clicked_onn);
+		clickDelegate.parameters[0] = buttonParam;
+		EventDelegate.Add (btn_item.onClick, clickDelegate);
 		
 		// Clothes give their charm text only to the character whose number matches the item index;
 		// other rows show another text.
@@ -108,8 +105,7 @@ public class itemScript : MonoBehaviour {
 				UISprite sprite_box = item_box.GetComponent < UISprite > ();
 				sprite_box.spriteName = "bg_item_p4_2";
 				
-				string uiLabel_ex = Strings.sbBuilder().AppendFormat ( "{0} {1}{2}", Localization.Get ( "text_156", true), Strings.CLOTHES_CHARM,  " UP" ).ToString ();
-				uiLabel_Item_ex.text = uiLabel_ex;
+				uiLabel_Item_ex.text = Strings.sbBuilder().AppendFormat ( "{0} {1}{2}", Localization.Get ( "text_156", true), Strings.CLOTHES_CHARM,  " UP" ).ToString ();
 				
 			} else {
 				uiLabel_Item_ex.text = Localization.Get ( "text_202", true);
