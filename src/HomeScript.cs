@@ -170,8 +170,8 @@ public class HomeScript : MonoSingleton<HomeScript>
 		}
 		titleView.viewGoldTitleUI (mPlayDay);
 
-		if (Story_Date_Manager.goodBeyFlag) {
-			Story_Date_Manager.goodBeyFlag = false;
+		if (Story_Date_Manager.goodByeFlag) {
+			Story_Date_Manager.goodByeFlag = false;
 			string openMsg = Localization.Get("text_148");
 			Popup.Instance.OpenPopUP ("notice", openMsg,null);
 		}else {
@@ -687,7 +687,7 @@ public class HomeScript : MonoSingleton<HomeScript>
 			// the goodbye notice on return.
 			Prefs.setPrefsBoolean (Prefs.PLAY_TRANSFER, true);
 			Story_Date_Manager.flag = 1;
-			Story_Date_Manager.goodBeyFlag = true;
+			Story_Date_Manager.goodByeFlag = true;
 			Load_Asset.sceneFlagNo = 1;
 			BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_PUSH, "scene_load_asset");
 		}

@@ -189,7 +189,7 @@ public class Load_Asset : MonoBehaviour
 		MonoSingleton<Main>.Instance.mBundle = bundle;	
 		MonoSingleton<Main>.Instance.mBundleNames = bundle.GetAllAssetNames();
 		
-		StartCoroutine(LodingBar());
+		StartCoroutine(LoadingBar());
 	}
 
 	void changeBg(bool isCached)
@@ -217,7 +217,7 @@ public class Load_Asset : MonoBehaviour
 		}
 	}
 	
-	IEnumerator LodingBar()
+	IEnumerator LoadingBar()
 	{
 		title.text = Localization.Get("text_88");
 		// At 0.6 per second the bar fills in about 1.7 seconds, after the bundle is already

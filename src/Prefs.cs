@@ -83,7 +83,7 @@ public class Prefs : MonoBehaviour
 	/// <summary>
 	/// The once play.
 	/// </summary>
-	public static string ONEC_PLAY = "once_play";
+	public static string ONCE_PLAY = "once_play";
 	
 	
 	/// <summary>
@@ -207,7 +207,7 @@ public class Prefs : MonoBehaviour
 		for (int i = 0; i < 5; ++i) {
 			PlayerPrefs.DeleteKey(Prefs.DATE_CLEAR + i);
 			PlayerPrefs.DeleteKey(Prefs.DATE_STEP + i);
-			PlayerPrefs.DeleteKey(Prefs.ONEC_PLAY + i);
+			PlayerPrefs.DeleteKey(Prefs.ONCE_PLAY + i);
 			setPrefsBoolean(Prefs.TRANSFER_OPEN + i, true);
 		}
 		

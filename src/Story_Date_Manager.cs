@@ -6,7 +6,7 @@ public class Story_Date_Manager : MonoSingleton<Story_Date_Manager>
 {
     static public bool prologue;
     static public int flag;
-    static public bool goodBeyFlag;
+    static public bool goodByeFlag;
     static public bool eventFlag;
     static public bool endingFlag;
     static public bool specialDateFlag;

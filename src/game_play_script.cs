@@ -71,7 +71,7 @@ public class game_play_script : MonoSingleton<game_play_script> {
 	void Start () 
 	{
 		object_bg.GetComponent<UI2DSprite>().sprite2D = background;
-		if(Prefs.getPrefsBoolean(Prefs.ONEC_PLAY + character_number))
+		if(Prefs.getPrefsBoolean(Prefs.ONCE_PLAY + character_number))
 		{
 			btn_skip.gameObject.SetActive(true);
 		}
@@ -182,7 +182,7 @@ public class game_play_script : MonoSingleton<game_play_script> {
 
 			ClassSingleton<DataPaser>.Instance.getWalkStory(nextGirl + 1, walkType, bEarthquake);
 		}
-		else if(Story_Date_Manager.goodBeyFlag)
+		else if(Story_Date_Manager.goodByeFlag)
 		{
 			storyCheckFlag = true;
 			// Records the transfer before the goodbye plays, so the save is kept even if the scene
@@ -1241,7 +1241,7 @@ public class game_play_script : MonoSingleton<game_play_script> {
 					Prefs.setPrefsInt(Prefs.INIT_CHARM_SCORE, initCharmScore + heartScore);
 					// Marks the day as played once, which lets Start show the skip button next
 					// time.
-					Prefs.setPrefsBoolean(Prefs.ONEC_PLAY + character_number, true);
+					Prefs.setPrefsBoolean(Prefs.ONCE_PLAY + character_number, true);
 					heartScore = 0;
 				}
 			}

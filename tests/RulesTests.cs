@@ -34,13 +34,13 @@ public class RulesTests : IDisposable
 		Prefs.setPrefsInt(Prefs.CHARM_SCORE, 40);
 		Prefs.setPrefsBoolean(Prefs.DATE_CLEAR + 4, true);
 		Prefs.setPrefsBoolean(Prefs.DATE_STEP + 2, true);
-		Prefs.setPrefsBoolean(Prefs.ONEC_PLAY + 0, true);
+		Prefs.setPrefsBoolean(Prefs.ONCE_PLAY + 0, true);
 
 		// Base 30 for wearing this girl's outfit after the prologue, 10 for each owned hair but the first.
 		Prefs.dataReset(2);
 		Assert.Equal(50, Int(Prefs.LOOK_CHARM_SCORE));
 		Assert.False(PlayerPrefs.HasKey(Prefs.CHARM_SCORE));
-		Assert.False(Prefs.getPrefsBoolean(Prefs.DATE_CLEAR + 4) || Prefs.getPrefsBoolean(Prefs.DATE_STEP + 2) || Prefs.getPrefsBoolean(Prefs.ONEC_PLAY + 0));
+		Assert.False(Prefs.getPrefsBoolean(Prefs.DATE_CLEAR + 4) || Prefs.getPrefsBoolean(Prefs.DATE_STEP + 2) || Prefs.getPrefsBoolean(Prefs.ONCE_PLAY + 0));
 		Assert.All(Enumerable.Range(0, 5), i => Assert.True(Prefs.getPrefsBoolean(Prefs.TRANSFER_OPEN + i)));
 		Assert.Equal(new int[] { 3, 2, 1, 1 }, new int[] { Int(Prefs.NEXT_WEEK_GIRL_NO), Int(Prefs.PLAY_CHARACTER_NUMBER), Int(Prefs.PLAY_DAY), Int(Prefs.PLAY_STEP) });
 
