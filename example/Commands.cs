@@ -1,5 +1,4 @@
 // The typed commands: the touch screen and the phone, as a user drives them.
-using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
@@ -37,7 +36,7 @@ public static class Commands
 	public static GameObject Find(string path)
 	{
 		string[] parts = path.Split('/');
-		foreach (GameObject go in Active()) {
+		foreach (GameObject go in Engine.AllActive()) {
 			Transform t = go.transform;
 			int i = parts.Length - 1;
 			while (i >= 0 && t != null && t.name == parts[i]) {
@@ -49,25 +48,6 @@ public static class Commands
 			}
 		}
 		return null;
-	}
-
-	static IEnumerable<GameObject> Active()
-	{
-		Stack<Transform> open = new Stack<Transform>();
-		List<GameObject> roots = new List<GameObject>(Engine.Roots);
-		for (int i = roots.Count - 1; i >= 0; i--) {
-			open.Push(roots[i].transform);
-		}
-		while (open.Count > 0) {
-			Transform t = open.Pop();
-			if (!t.gameObject.activeSelf) {
-				continue;
-			}
-			yield return t.gameObject;
-			for (int i = t.childCount - 1; i >= 0; i--) {
-				open.Push(t.GetChild(i));
-			}
-		}
 	}
 
 	static void Click(string path)
@@ -113,7 +93,7 @@ public static class Commands
 	static void Show()
 	{
 		BCSceneManager.Instance.LogStack();
-		foreach (GameObject go in Active()) {
+		foreach (GameObject go in Engine.AllActive()) {
 			if (go.transform.parent != null && go.transform.parent.GetComponents<Popup>().Length > 0) {
 				Engine.Print("popup: " + go.name);
 			}

@@ -205,7 +205,8 @@ public static class Engine {
 		foreach (Transform t in g.transform.children.ToArray())
 			foreach (GameObject x in Active(t.go)) yield return x;
 	}
-	internal static IEnumerable<GameObject> AllActive() { return roots.ToArray().SelectMany(Active); }
+	// Every active object, each root's tree in order (parents before children).
+	public static IEnumerable<GameObject> AllActive() { return roots.ToArray().SelectMany(Active); }
 
 	internal static Object FindOfType(Type type) {
 		foreach (GameObject g in AllActive())
