@@ -3,6 +3,7 @@ using System;
 using UnityEngine;
 using IgaworksUnityAOS;
 using Xunit;
+using static TestGame;
 
 public class MenuJobTests : IDisposable
 {
@@ -29,21 +30,9 @@ public class MenuJobTests : IDisposable
 		Assert.True(Open("buyGold"));
 	}
 
-	// The scene stack from the top.
-	static string Stack()
-	{
-		BCSceneManager.Instance.LogStack();
-		return Engine.Output[Engine.Output.Count - 1].Trim();
-	}
-
 	static bool Open(string popup)
 	{
 		return Commands.Find("Popup/" + popup) != null;
-	}
-
-	static bool Printed(string line)
-	{
-		return Engine.Output.Contains(line);
 	}
 
 	static int Gold()

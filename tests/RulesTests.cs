@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class RulesTests : IDisposable
 {
@@ -15,11 +16,6 @@ public class RulesTests : IDisposable
 	public void Dispose()
 	{
 		game.Dispose();
-	}
-
-	static int Int(string key)
-	{
-		return Prefs.getPrefsInt(key);
 	}
 
 	[Fact]

@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class StoryJobTests : IDisposable
 {
@@ -52,31 +53,14 @@ public class StoryJobTests : IDisposable
 		game.Run("wait 4");
 	}
 
-	// The scene stack from the top.
-	static string Stack()
-	{
-		BCSceneManager.Instance.LogStack();
-		return Engine.Output[Engine.Output.Count - 1].Trim();
-	}
-
 	string Notice()
 	{
 		return game.Text("notice/boxGroup/comment");
 	}
 
-	static int Int(string key)
-	{
-		return Prefs.getPrefsInt(key);
-	}
-
 	static bool Bool(string key)
 	{
 		return Prefs.getPrefsBoolean(key);
-	}
-
-	static bool Printed(string line)
-	{
-		return Engine.Output.Contains(line);
 	}
 
 	// What PhotoData.xml holds for that picture.

@@ -81,6 +81,23 @@ public class TestGame : IDisposable
 		return go == null ? null : go.GetComponent<UILabel>().text;
 	}
 
+	// The scene stack from the top.
+	public static string Stack()
+	{
+		BCSceneManager.Instance.LogStack();
+		return Engine.Output[Engine.Output.Count - 1].Trim();
+	}
+
+	public static bool Printed(string line)
+	{
+		return Engine.Output.Contains(line);
+	}
+
+	public static int Int(string key)
+	{
+		return Prefs.getPrefsInt(key);
+	}
+
 	public void Dispose()
 	{
 		List<Exception> thrown = new List<Exception>(Engine.Exceptions);
